@@ -88,7 +88,7 @@ namespace Melvanex.API
         {
             // An empty assembly list leaves AutoClassMapper as the fallback mapper; the SQL Server
             // dialect applies to all generated SQL.
-            DapperExtensions.DapperExtensions.Configure(typeof(AutoClassMapper<>), new List<Assembly>(), new SqlServerDialect());
+            DapperExtensions.DapperExtensions.Configure(typeof(AutoClassMapper<>), new List<Assembly>(), new SqliteDialect());
 
             // Each of the three extension sets keeps its own list of mapping assemblies, so all
             // three must point at the assembly holding RoleMapper.

@@ -1,0 +1,6 @@
+namespace Melvanex.Application.ChangeTracker
+{
+    public class ChangeTrackingService : IChangeTrackingService
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Melvanex.Application.ChangeTracker
+{
+    /// <summary>
+    /// Records the changes that services publish, for the deal history.
+    /// </summary>
+    public interface IChangeTrackingService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Melvanex.Application.DTO.AttachmentTypeAgg
+{
+    public class AttachmentTypeDTO
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Melvanex.Application.DTO.Cache
+{
+    public class ClearCacheRequest
+    {
+        public string Secret { get; set; }
+    }
+}

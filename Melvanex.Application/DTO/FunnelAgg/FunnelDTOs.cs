@@ -1,0 +1,6 @@
+namespace Melvanex.Application.DTO.FunnelAgg
+{
+    public class FunnelDealStatsDTO
+    {
+    }
+}

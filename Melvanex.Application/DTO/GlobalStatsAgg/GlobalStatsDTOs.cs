@@ -1,0 +1,33 @@
+namespace Melvanex.Application.DTO.GlobalStatsAgg
+{
+    public class GlobalStatsDTO
+    {
+    }
+
+    public class TenantsGlobalStatsDTO
+    {
+    }
+
+    public class ActiveDealsGlobalStatsDTO
+    {
+    }
+
+    public class ExecutedDealsGlobalStatsDTO
+    {
+    }
+
+    public class DeadDealsGlobalStatsDTO
+    {
+    }
+
+    public class ActiveTenantsGlobalStatsDTO
+    {
+    }
+
+    public class GlobalStatsCriteria
+    {
+        public int[] AssetIds { get; set; }
+        public int[] MarketIds { get; set; }
+        public string[] Cities { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Melvanex.Application.DTO.IndustryAgg
+{
+    public class IndustryDTO
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Melvanex.Application.DTO.IndustryStatsAgg
+{
+    public class IndustryStatsDTO
+    {
+    }
+}

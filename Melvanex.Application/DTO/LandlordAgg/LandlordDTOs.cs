@@ -1,0 +1,10 @@
+namespace Melvanex.Application.DTO.LandlordAgg
+{
+    public class LandlordShortDTO
+    {
+    }
+
+    public class CreateLandlordRequest
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace Melvanex.Application.DTO.RepresentativeAgg
+{
+    public class RepresentativeDTO
+    {
+    }
+
+    public class ClientRepresentativeRequest
+    {
+        public int Id { get; set; }
+    }
+}

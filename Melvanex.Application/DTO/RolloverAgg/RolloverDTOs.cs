@@ -1,0 +1,6 @@
+namespace Melvanex.Application.DTO.RolloverAgg
+{
+    public class RolloverDTO
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Melvanex.Application.DTO.StackingPlanAgg
+{
+    public class StackingPlanDTO
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Melvanex.Application.DTO.UserInvitationHistoryAgg
+{
+    public class UserInvitationHistoryDTO
+    {
+    }
+
+    public class UserInvitationHistoryItemDTO
+    {
+    }
+}

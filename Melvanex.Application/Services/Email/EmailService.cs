@@ -1,0 +1,6 @@
+namespace Melvanex.Application.Services.Email
+{
+    public class EmailService : IEmailService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Melvanex.Application.Services.User
+{
+    public interface IPasswordService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Melvanex.Application.Services.User
+{
+    public class PasswordService : IPasswordService
+    {
+    }
+}

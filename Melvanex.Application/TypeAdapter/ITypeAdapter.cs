@@ -1,0 +1,7 @@
+namespace Melvanex.Application.TypeAdapter
+{
+    public interface ITypeAdapter
+    {
+        TTarget Create<TSource, TTarget>(TSource source);
+    }
+}

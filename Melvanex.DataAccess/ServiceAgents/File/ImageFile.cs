@@ -1,0 +1,9 @@
+namespace Melvanex.DataAccess.ServiceAgents.File
+{
+    public class ImageFile
+    {
+        public byte[] Data { get; set; }
+        public string OriginalFileName { get; set; }
+        public string ContentType { get; set; }
+    }
+}

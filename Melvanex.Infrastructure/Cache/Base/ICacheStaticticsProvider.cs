@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Melvanex.Infrastructure.Cache.Base
+{
+    public interface ICacheStaticticsProvider
+    {
+        IEnumerable<CacheStatistics> CacheStatistics { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Melvanex.Infrastructure.Logging.Base
+{
+    public interface ILoggerFactory
+    {
+        ILogger Create(string name);
+    }
+}

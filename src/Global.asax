@@ -1,0 +1,1 @@
+<%@ Application Inherits="Melvanex.API.WebApiApplication" Language="C#" %>

@@ -1,0 +1,60 @@
+// Stand-in for CacheManager.SystemRuntimeCaching (not served by any registry here): the in-process cache handle over System.Runtime.Caching.MemoryCache.
+using System;
+using System.Linq;
+using System.Runtime.Caching;
+using CacheManager.Core;
+
+namespace CacheManager.SystemRuntimeCaching
+{
+    public sealed class MemoryCacheHandle<TCacheValue> : BaseCacheHandle<TCacheValue>
+    {
+        private readonly MemoryCache _cache;
+
+        internal MemoryCacheHandle(CacheHandleConfiguration configuration) : base(configuration)
+        {
+            _cache = new MemoryCache(configuration.Name);
+        }
+
+        protected override long Count => _cache.GetCount();
+
+        protected override bool TryGetValue(string key, string region, out TCacheValue value)
+        {
+            var item = _cache.Get(FullKey(key, region));
+            value = item == null ? default(TCacheValue) : (TCacheValue)item;
+            return item != null;
+        }
+
+        protected override bool AddValue(string key, TCacheValue value, string region) => _cache.Add(FullKey(key, region), value, Policy());
+
+        protected override void PutValue(string key, TCacheValue value, string region) => _cache.Set(FullKey(key, region), value, Policy());
+
+        protected override bool RemoveValue(string key, string region) => _cache.Remove(FullKey(key, region)) != null;
+
+        protected override void ClearRegionValues(string region) => RemoveWhere(RegionPrefix(region));
+
+        protected override void ClearValues() => RemoveWhere(string.Empty);
+
+        public override void Dispose() => _cache.Dispose();
+
+        // The region's length leads the key, so no region's prefix is the start of another's.
+        private static string RegionPrefix(string region) => region == null ? "#" : region.Length + "#" + region + "#";
+
+        private static string FullKey(string key, string region) => RegionPrefix(region) + key;
+
+        private void RemoveWhere(string prefix)
+        {
+            foreach (var key in _cache.Select(entry => entry.Key).Where(key => key.StartsWith(prefix, StringComparison.Ordinal)).ToList())
+                _cache.Remove(key);
+        }
+
+        private CacheItemPolicy Policy()
+        {
+            var policy = new CacheItemPolicy();
+            if (Configuration.ExpirationMode == ExpirationMode.Absolute)
+                policy.AbsoluteExpiration = DateTimeOffset.UtcNow + Configuration.ExpirationTimeout;
+            else if (Configuration.ExpirationMode == ExpirationMode.Sliding)
+                policy.SlidingExpiration = Configuration.ExpirationTimeout;
+            return policy;
+        }
+    }
+}
