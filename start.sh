@@ -9,8 +9,6 @@ set -euo pipefail
 ROOT="$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)"
 APP_DIR="$ROOT/src"
 RUN_DIR="${MELVANEX_RUN_DIR:-$ROOT/.run}"
-mkdir -p "$RUN_DIR"
-RUN_DIR="$(cd "$RUN_DIR" && pwd)"
 HTTPS_PORT="${MELVANEX_HTTPS_PORT:-8443}"
 HTTP_PORT="${MELVANEX_HTTP_PORT:-8080}"
 FASTCGI_PORT="${MELVANEX_FASTCGI_PORT:-9000}"
@@ -44,10 +42,18 @@ if [ "${1:-}" = "stop" ]; then
     exit 0
 fi
 
+mkdir -p "$RUN_DIR"
+RUN_DIR="$(cd "$RUN_DIR" && pwd)"
 if alive start; then
     echo "Already running (pid $(cat "$RUN_DIR/start.pid")); stop it with: $0 stop" >&2
     exit 1
 fi
+for port in "$HTTPS_PORT" "$HTTP_PORT" "$FASTCGI_PORT"; do
+    if answers "$port"; then
+        echo "Port $port is already in use" >&2
+        exit 1
+    fi
+done
 echo $$ > "$RUN_DIR/start.pid"
 cleanup() {
     trap - INT TERM EXIT

@@ -1,5 +1,6 @@
 using System;
 using System.Security.Claims;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Web;
 using Melvanex.DataAccess.Repositories.UserAgg;
@@ -25,7 +26,8 @@ namespace Melvanex.Application.Context
 
         private User LoadUser()
         {
-            var claim = (HttpContext.Current?.User as ClaimsPrincipal)?.FindFirst(ClaimTypes.NameIdentifier);
+            // Mono drops HttpContext.Current after an await; the thread principal flows with it.
+            var claim = ((HttpContext.Current?.User ?? Thread.CurrentPrincipal) as ClaimsPrincipal)?.FindFirst(ClaimTypes.NameIdentifier);
             int userId;
             return claim != null && int.TryParse(claim.Value, out userId)
                 ? Task.Run(() => _userRepository.GetAsync(userId)).GetAwaiter().GetResult()

@@ -85,12 +85,13 @@ namespace Microsoft.Owin.Security.OAuth
         public bool TryGetFormCredentials(out string clientId, out string clientSecret)
         {
             clientId = _form["client_id"];
-            clientSecret = string.IsNullOrEmpty(clientId) ? null : _form["client_secret"];
             if (string.IsNullOrEmpty(clientId))
             {
                 clientId = null;
+                clientSecret = null;
                 return false;
             }
+            clientSecret = _form["client_secret"];
             ClientId = clientId;
             return true;
         }

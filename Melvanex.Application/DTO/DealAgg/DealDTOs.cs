@@ -103,9 +103,11 @@ namespace Melvanex.Application.DTO.DealAgg
     public enum DealStagesDTO
     {
         New = 1,
-        Negotiation = 2,
+        Viewing = 2,
         Proposal = 3,
-        LOI = 4
+        Negotiation = 4,
+        LOI = 5,
+        Executed = 6
     }
 
     public class DealSearchCriteriaDTO
