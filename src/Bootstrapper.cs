@@ -86,7 +86,7 @@ namespace Melvanex.API
         /// </summary>
         private static void ConfigureDataAccess()
         {
-            // An empty assembly list leaves AutoClassMapper as the fallback mapper; the SQL Server
+            // An empty assembly list leaves AutoClassMapper as the fallback mapper; the SQLite
             // dialect applies to all generated SQL.
             DapperExtensions.DapperExtensions.Configure(typeof(AutoClassMapper<>), new List<Assembly>(), new SqliteDialect());
 
