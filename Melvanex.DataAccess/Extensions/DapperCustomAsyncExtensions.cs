@@ -12,12 +12,9 @@ namespace Melvanex.DataAccess.Extensions
     /// </summary>
     public static class DapperCustomAsyncExtensions
     {
-        private static MappedCrud _crud = new MappedCrud(new List<Assembly>());
+        private static MappedCrud _crud;
 
-        public static void SetMappingAssemblies(IList<Assembly> assemblies)
-        {
-            _crud = new MappedCrud(assemblies);
-        }
+        public static void SetMappingAssemblies(IList<Assembly> assemblies) => _crud = new MappedCrud(assemblies);
 
         public static Task<IEnumerable<T>> GetWhereAsync<T>(this IDbConnection connection, string condition, object parameters) where T : class =>
             connection.QueryAsync<T>(_crud.Select<T>(condition), parameters);

@@ -57,9 +57,6 @@ namespace Melvanex.DataAccess.Repositories
             }
         }
 
-        /// <summary>
-        /// Runs work on a fresh connection, disposed afterwards, and turns every DbException into a DatabaseException.
-        /// </summary>
         protected async Task<T> RunAsync<T>(Func<IDbConnection, Task<T>> work)
         {
             using (var connection = OpenConnection())

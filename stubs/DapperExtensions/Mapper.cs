@@ -14,21 +14,13 @@ namespace DapperExtensions.Mapper
         Assigned
     }
 
-    public interface IPropertyMap
-    {
-        PropertyInfo PropertyInfo { get; }
-        string ColumnName { get; }
-        KeyType KeyType { get; }
-        bool Ignored { get; }
-    }
-
     public interface IClassMapper
     {
         string TableName { get; }
-        IList<IPropertyMap> Properties { get; }
+        IList<PropertyMap> Properties { get; }
     }
 
-    public class PropertyMap : IPropertyMap
+    public class PropertyMap
     {
         public PropertyMap(PropertyInfo propertyInfo)
         {
@@ -63,18 +55,12 @@ namespace DapperExtensions.Mapper
     public class ClassMapper<T> : IClassMapper where T : class
     {
         public string TableName { get; private set; } = typeof(T).Name;
-        public IList<IPropertyMap> Properties { get; } = new List<IPropertyMap>();
+        public IList<PropertyMap> Properties { get; } = new List<PropertyMap>();
 
-        protected void Table(string tableName)
-        {
-            TableName = tableName;
-        }
+        protected void Table(string tableName) => TableName = tableName;
 
-        protected PropertyMap Map(Expression<Func<T, object>> expression)
-        {
-            var body = expression.Body is UnaryExpression unary ? unary.Operand : expression.Body;
-            return Map((PropertyInfo)((MemberExpression)body).Member);
-        }
+        protected PropertyMap Map(Expression<Func<T, object>> expression) =>
+            Map((PropertyInfo)((MemberExpression)(expression.Body is UnaryExpression unary ? unary.Operand : expression.Body)).Member);
 
         /// <summary>
         /// Maps every public read/write property of a column type not mapped yet; a property named Id becomes the identity key when no key is mapped.
@@ -89,21 +75,18 @@ namespace DapperExtensions.Mapper
                     Map(property);
                 }
             }
-
-            var id = Properties.FirstOrDefault(p => p.PropertyInfo.Name == "Id");
-            if (id != null && Properties.All(p => p.KeyType == KeyType.NotAKey))
+            if (Properties.All(p => p.KeyType == KeyType.NotAKey))
             {
-                ((PropertyMap)id).Key(KeyType.Identity);
+                Properties.FirstOrDefault(p => p.PropertyInfo.Name == "Id")?.Key(KeyType.Identity);
             }
         }
 
         private PropertyMap Map(PropertyInfo property)
         {
-            var map = (PropertyMap)Properties.FirstOrDefault(p => p.PropertyInfo.Name == property.Name);
+            var map = Properties.FirstOrDefault(p => p.PropertyInfo.Name == property.Name);
             if (map == null)
             {
-                map = new PropertyMap(property);
-                Properties.Add(map);
+                Properties.Add(map = new PropertyMap(property));
             }
             return map;
         }
@@ -111,9 +94,6 @@ namespace DapperExtensions.Mapper
 
     public class AutoClassMapper<T> : ClassMapper<T> where T : class
     {
-        public AutoClassMapper()
-        {
-            AutoMap();
-        }
+        public AutoClassMapper() => AutoMap();
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for Microsoft.Owin.Security.DataProtection (not served by any registry here): authenticated encryption (AES-CBC + HMAC-SHA256) under keys derived from a master key file.
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using Owin;
@@ -20,16 +21,9 @@ namespace Microsoft.Owin.Security.DataProtection
 
     public static class AppBuilderExtensions
     {
-        private const string ProviderKey = "security.DataProtectionProvider";
+        private static readonly Lazy<IDataProtectionProvider> _provider = new Lazy<IDataProtectionProvider>(() => new DataProtectionProvider(LoadOrCreateMasterKey()));
 
-        public static IDataProtectionProvider GetDataProtectionProvider(this IAppBuilder app)
-        {
-            if (!app.Properties.TryGetValue(ProviderKey, out var provider))
-            {
-                app.Properties[ProviderKey] = provider = new DataProtectionProvider(LoadOrCreateMasterKey());
-            }
-            return (IDataProtectionProvider)provider;
-        }
+        public static IDataProtectionProvider GetDataProtectionProvider(this IAppBuilder app) => _provider.Value;
 
         // Made on first use and kept in the DataDirectory (App_Data by default), so protected data outlives a restart.
         private static byte[] LoadOrCreateMasterKey()
@@ -56,10 +50,7 @@ namespace Microsoft.Owin.Security.DataProtection
     {
         private readonly byte[] _masterKey;
 
-        public DataProtectionProvider(byte[] masterKey)
-        {
-            _masterKey = masterKey;
-        }
+        public DataProtectionProvider(byte[] masterKey) => _masterKey = masterKey;
 
         public IDataProtector Create(params string[] purposes) => new DataProtector(_masterKey, string.Join("\0", purposes));
     }
@@ -74,8 +65,8 @@ namespace Microsoft.Owin.Security.DataProtection
 
         public DataProtector(byte[] masterKey, string purpose)
         {
-            _encryptionKey = DeriveKey(masterKey, "encryption\0" + purpose);
-            _validationKey = DeriveKey(masterKey, "validation\0" + purpose);
+            _encryptionKey = Hmac(masterKey, Encoding.UTF8.GetBytes("encryption\0" + purpose));
+            _validationKey = Hmac(masterKey, Encoding.UTF8.GetBytes("validation\0" + purpose));
         }
 
         public byte[] Protect(byte[] userData)
@@ -84,58 +75,35 @@ namespace Microsoft.Owin.Security.DataProtection
             {
                 aes.Key = _encryptionKey;
                 aes.GenerateIV();
-                byte[] cipherText;
                 using (var encryptor = aes.CreateEncryptor())
                 {
-                    cipherText = encryptor.TransformFinalBlock(userData, 0, userData.Length);
+                    var body = aes.IV.Concat(encryptor.TransformFinalBlock(userData, 0, userData.Length)).ToArray();
+                    return body.Concat(Hmac(_validationKey, body)).ToArray();
                 }
-                var result = new byte[IvLength + cipherText.Length + MacLength];
-                Buffer.BlockCopy(aes.IV, 0, result, 0, IvLength);
-                Buffer.BlockCopy(cipherText, 0, result, IvLength, cipherText.Length);
-                Buffer.BlockCopy(ComputeMac(result, IvLength + cipherText.Length), 0, result, IvLength + cipherText.Length, MacLength);
-                return result;
             }
         }
 
         public byte[] Unprotect(byte[] protectedData)
         {
-            if (protectedData == null || protectedData.Length < IvLength + 16 + MacLength)
+            var length = protectedData.Length - MacLength;
+            // Every MAC byte is compared, so the time taken does not tell how much of a forged MAC is right.
+            if (length < IvLength + 16 || Hmac(_validationKey, protectedData.Take(length).ToArray())
+                .Select((b, i) => b ^ protectedData[length + i]).Aggregate((x, y) => x | y) != 0)
             {
-                throw new CryptographicException("The protected payload is too short.");
+                throw new CryptographicException("The protected payload is too short, was altered or was not made with this key.");
             }
-            var bodyLength = protectedData.Length - MacLength;
-            var mac = ComputeMac(protectedData, bodyLength);
-            var difference = 0;
-            for (var i = 0; i < MacLength; i++)
-            {
-                difference |= mac[i] ^ protectedData[bodyLength + i];
-            }
-            if (difference != 0)
-            {
-                throw new CryptographicException("The protected payload was altered or was not made with this key.");
-            }
-            var iv = new byte[IvLength];
-            Buffer.BlockCopy(protectedData, 0, iv, 0, IvLength);
             using (var aes = Aes.Create())
-            using (var decryptor = aes.CreateDecryptor(_encryptionKey, iv))
+            using (var decryptor = aes.CreateDecryptor(_encryptionKey, protectedData.Take(IvLength).ToArray()))
             {
-                return decryptor.TransformFinalBlock(protectedData, IvLength, bodyLength - IvLength);
+                return decryptor.TransformFinalBlock(protectedData, IvLength, length - IvLength);
             }
         }
 
-        private byte[] ComputeMac(byte[] data, int count)
+        private static byte[] Hmac(byte[] key, byte[] data)
         {
-            using (var hmac = new HMACSHA256(_validationKey))
+            using (var hmac = new HMACSHA256(key))
             {
-                return hmac.ComputeHash(data, 0, count);
-            }
-        }
-
-        private static byte[] DeriveKey(byte[] masterKey, string label)
-        {
-            using (var hmac = new HMACSHA256(masterKey))
-            {
-                return hmac.ComputeHash(Encoding.UTF8.GetBytes(label));
+                return hmac.ComputeHash(data);
             }
         }
     }

@@ -3,11 +3,11 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
+using System.Security.Principal;
 using System.Threading.Tasks;
 using System.Web;
 using System.Web.Compilation;
 using Microsoft.Owin;
-using Microsoft.Owin.Builder;
 using Microsoft.Owin.Host.SystemWeb;
 using Owin;
 using AppFunc = System.Func<System.Collections.Generic.IDictionary<string, object>, System.Threading.Tasks.Task>;
@@ -39,23 +39,27 @@ namespace Microsoft.Owin.Host.SystemWeb
 
         private static AppFunc Start()
         {
-            var startupType = BuildManager.GetType(ConfigurationManager.AppSettings["owin:AppStartup"], true);
             var builder = new AppBuilder();
-            var configuration = (Action<IAppBuilder>)Delegate.CreateDelegate(typeof(Action<IAppBuilder>), Activator.CreateInstance(startupType), "Configuration");
-            configuration(builder);
-            return builder.Build(environment =>
+            var startup = Activator.CreateInstance(BuildManager.GetType(ConfigurationManager.AppSettings["owin:AppStartup"], true));
+            ((Action<IAppBuilder>)Delegate.CreateDelegate(typeof(Action<IAppBuilder>), startup, "Configuration"))(builder);
+            AppFunc app = environment =>
             {
                 environment[ContinueKey] = true;
                 return Task.CompletedTask;
-            });
+            };
+            for (var i = builder.Count - 1; i >= 0; i--)
+            {
+                app = builder[i](app);
+            }
+            return app;
         }
 
         private static async Task AuthenticateRequestAsync(object sender, EventArgs e)
         {
             var application = (HttpApplication)sender;
-            var pipeline = _pipeline.Value;
             var httpContext = application.Context;
             var request = httpContext.Request;
+            var responseHeaders = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase);
             var environment = new Dictionary<string, object>
             {
                 ["owin.RequestMethod"] = request.HttpMethod,
@@ -63,27 +67,26 @@ namespace Microsoft.Owin.Host.SystemWeb
                 ["owin.RequestPath"] = request.Path.Substring(request.ApplicationPath.TrimEnd('/').Length),
                 ["owin.RequestHeaders"] = request.Headers.AllKeys.ToDictionary(key => key, key => request.Headers.GetValues(key), StringComparer.OrdinalIgnoreCase),
                 ["owin.RequestBody"] = request.InputStream,
-                ["owin.ResponseHeaders"] = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase),
+                ["owin.ResponseStatusCode"] = 200,
+                ["owin.ResponseHeaders"] = responseHeaders,
                 ["owin.ResponseBody"] = httpContext.Response.OutputStream,
-                ["server.User"] = httpContext.User,
                 [DisposablesKey] = new List<IDisposable>()
             };
             httpContext.Items[EnvironmentKey] = environment;
 
-            await pipeline(environment);
+            await _pipeline.Value(environment);
 
-            var context = new OwinContext(environment);
-            if (context.Request.User != httpContext.User)
+            if (environment.TryGetValue("server.User", out var user))
             {
-                httpContext.User = context.Request.User;
+                httpContext.User = (IPrincipal)user;
             }
             if (!environment.ContainsKey(ContinueKey))
             {
                 var response = httpContext.Response;
-                response.StatusCode = context.Response.StatusCode;
-                foreach (var header in context.Response.Headers)
+                response.StatusCode = (int)environment["owin.ResponseStatusCode"];
+                foreach (var header in responseHeaders)
                 {
-                    if (string.Equals(header.Key, "Content-Type", StringComparison.OrdinalIgnoreCase))
+                    if (header.Key.Equals("Content-Type", StringComparison.OrdinalIgnoreCase))
                     {
                         response.ContentType = header.Value[0];
                         continue;
@@ -101,12 +104,16 @@ namespace Microsoft.Owin.Host.SystemWeb
         {
             if (((HttpApplication)sender).Context.Items[EnvironmentKey] is IDictionary<string, object> environment)
             {
-                var disposables = OwinContext.Get<List<IDisposable>>(environment, DisposablesKey);
-                for (var i = disposables.Count - 1; i >= 0; i--)
+                foreach (var disposable in Enumerable.Reverse((List<IDisposable>)environment[DisposablesKey]))
                 {
-                    disposables[i]?.Dispose();
+                    disposable?.Dispose();
                 }
             }
+        }
+
+        private sealed class AppBuilder : List<Func<AppFunc, AppFunc>>, IAppBuilder
+        {
+            public void Use(Func<AppFunc, AppFunc> middleware) => Add(middleware);
         }
     }
 }
@@ -116,7 +123,6 @@ namespace System.Web
     public static class HttpContextExtensions
     {
         public static IOwinContext GetOwinContext(this HttpContext context) =>
-            new OwinContext(context.Items[OwinHttpModule.EnvironmentKey] as IDictionary<string, object>
-                ?? throw new InvalidOperationException("No OWIN environment for this request: is OwinHttpModule registered in Web.config?"));
+            new OwinContext((IDictionary<string, object>)context.Items[OwinHttpModule.EnvironmentKey]);
     }
 }

@@ -5,7 +5,6 @@ using Microsoft.AspNet.Identity.Owin;
 using Microsoft.Owin;
 using Microsoft.Owin.Host.SystemWeb;
 using Microsoft.Owin.Security.DataProtection;
-using AppFunc = System.Func<System.Collections.Generic.IDictionary<string, object>, System.Threading.Tasks.Task>;
 
 namespace Microsoft.AspNet.Identity.Owin
 {
@@ -28,21 +27,20 @@ namespace Owin
 {
     public static partial class AppBuilderExtensions
     {
-        public static IAppBuilder CreatePerOwinContext<T>(this IAppBuilder app, Func<T> createCallback) where T : class, IDisposable =>
+        public static void CreatePerOwinContext<T>(this IAppBuilder app, Func<T> createCallback) where T : class, IDisposable =>
             app.CreatePerOwinContext<T>((options, context) => createCallback());
 
         // One T per request, made in registration order before later middleware runs, disposed when the request ends.
-        public static IAppBuilder CreatePerOwinContext<T>(this IAppBuilder app, Func<IdentityFactoryOptions<T>, IOwinContext, T> createCallback) where T : class, IDisposable
+        public static void CreatePerOwinContext<T>(this IAppBuilder app, Func<IdentityFactoryOptions<T>, IOwinContext, T> createCallback) where T : class, IDisposable
         {
             var options = new IdentityFactoryOptions<T> { DataProtectionProvider = app.GetDataProtectionProvider() };
-            return app.Use(new Func<AppFunc, AppFunc>(next => environment =>
+            app.Use(next => environment =>
             {
-                var context = new OwinContext(environment);
-                var instance = createCallback(options, context);
-                context.Set(OwinContextExtensions.KeyOf<T>(), instance);
-                context.Get<List<IDisposable>>(OwinHttpModule.DisposablesKey).Add(instance);
+                var instance = createCallback(options, new OwinContext(environment));
+                environment[OwinContextExtensions.KeyOf<T>()] = instance;
+                ((List<IDisposable>)environment[OwinHttpModule.DisposablesKey]).Add(instance);
                 return next(environment);
-            }));
+            });
         }
     }
 }

@@ -6,7 +6,9 @@ using System.IO;
 using System.Linq;
 using System.Security.Claims;
 using System.Security.Cryptography;
+using System.Text;
 using System.Threading.Tasks;
+using System.Web;
 using Microsoft.Owin;
 using Microsoft.Owin.Security.DataProtection;
 using Microsoft.Owin.Security.OAuth;
@@ -19,7 +21,7 @@ namespace Microsoft.Owin.Security.OAuth
     {
         public PathString TokenEndpointPath { get; set; }
         public OAuthAuthorizationServerProvider Provider { get; set; }
-        public TimeSpan AccessTokenExpireTimeSpan { get; set; } = TimeSpan.FromMinutes(20);
+        public TimeSpan AccessTokenExpireTimeSpan { get; set; }
         public bool AllowInsecureHttp { get; set; }
     }
 
@@ -32,10 +34,7 @@ namespace Microsoft.Owin.Security.OAuth
 
     public abstract class BaseValidatingContext
     {
-        protected BaseValidatingContext(IOwinContext context)
-        {
-            OwinContext = context;
-        }
+        protected BaseValidatingContext(IOwinContext context) => OwinContext = context;
 
         public IOwinContext OwinContext { get; }
         public IOwinRequest Request => OwinContext.Request;
@@ -43,25 +42,19 @@ namespace Microsoft.Owin.Security.OAuth
         public string Error { get; private set; }
         public string ErrorDescription { get; private set; }
 
-        public bool Validated()
-        {
-            Rejected();
-            IsValidated = true;
-            return true;
-        }
-
-        public void Rejected()
-        {
-            IsValidated = false;
-            Error = null;
-            ErrorDescription = null;
-        }
+        public void Rejected() => SetError(null, null);
 
         public void SetError(string error, string errorDescription)
         {
-            Rejected();
+            IsValidated = false;
             Error = error;
             ErrorDescription = errorDescription;
+        }
+
+        protected bool Validated()
+        {
+            Rejected();
+            return IsValidated = true;
         }
     }
 
@@ -69,10 +62,7 @@ namespace Microsoft.Owin.Security.OAuth
     {
         private readonly NameValueCollection _form;
 
-        internal OAuthValidateClientAuthenticationContext(IOwinContext context, NameValueCollection form) : base(context)
-        {
-            _form = form;
-        }
+        internal OAuthValidateClientAuthenticationContext(IOwinContext context, NameValueCollection form) : base(context) => _form = form;
 
         public string ClientId { get; private set; }
 
@@ -84,25 +74,18 @@ namespace Microsoft.Owin.Security.OAuth
 
         public bool TryGetFormCredentials(out string clientId, out string clientSecret)
         {
-            clientId = _form["client_id"];
-            if (string.IsNullOrEmpty(clientId))
-            {
-                clientId = null;
-                clientSecret = null;
-                return false;
-            }
+            ClientId = clientId = _form["client_id"];
             clientSecret = _form["client_secret"];
-            ClientId = clientId;
-            return true;
+            return !string.IsNullOrEmpty(clientId);
         }
     }
 
     public class OAuthGrantResourceOwnerCredentialsContext : BaseValidatingContext
     {
-        internal OAuthGrantResourceOwnerCredentialsContext(IOwinContext context, string userName, string password) : base(context)
+        internal OAuthGrantResourceOwnerCredentialsContext(IOwinContext context, NameValueCollection form) : base(context)
         {
-            UserName = userName;
-            Password = password;
+            UserName = form["username"];
+            Password = form["password"];
         }
 
         public string UserName { get; }
@@ -116,7 +99,7 @@ namespace Microsoft.Owin.Security.OAuth
         }
     }
 
-    // The access token: the identity's authentication type and claims with the issue and expiry times, protected by the data protector.
+    // The access token: the identity's authentication type, its expiry time and its claims, protected by the data protector.
     internal sealed class BearerTokenMiddleware
     {
         private readonly OAuthAuthorizationServerOptions _options;
@@ -130,56 +113,50 @@ namespace Microsoft.Owin.Security.OAuth
 
         public async Task InvokeAsync(IDictionary<string, object> environment, AppFunc next)
         {
-            var context = new OwinContext(environment);
-            if (context.Request.Path.Equals(_options.TokenEndpointPath) && (_options.AllowInsecureHttp || context.Request.IsSecure))
+            if (_options.TokenEndpointPath.Value.Equals((string)environment["owin.RequestPath"], StringComparison.OrdinalIgnoreCase)
+                && (_options.AllowInsecureHttp || (string)environment["owin.RequestScheme"] == "https"))
             {
-                await IssueTokenAsync(context);
+                await IssueTokenAsync(environment);
                 return;
             }
-            Authenticate(context);
+            Authenticate(environment);
             await next(environment);
         }
 
-        private async Task IssueTokenAsync(IOwinContext context)
+        private async Task IssueTokenAsync(IDictionary<string, object> environment)
         {
-            var form = await context.Request.ReadFormAsync();
+            var context = new OwinContext(environment);
+            var form = HttpUtility.ParseQueryString(await new StreamReader((Stream)environment["owin.RequestBody"]).ReadToEndAsync());
             var client = new OAuthValidateClientAuthenticationContext(context, form);
             await _options.Provider.ValidateClientAuthentication(client);
             if (!client.IsValidated)
             {
-                WriteError(context, client.Error ?? "invalid_client", client.ErrorDescription);
+                WriteJson(environment, 400, new { error = client.Error ?? "invalid_client", error_description = client.ErrorDescription });
                 return;
             }
             if (form["grant_type"] != "password")
             {
-                WriteError(context, "unsupported_grant_type", null);
+                WriteJson(environment, 400, new { error = "unsupported_grant_type" });
                 return;
             }
-            var grant = new OAuthGrantResourceOwnerCredentialsContext(context, form["username"], form["password"]);
+            var grant = new OAuthGrantResourceOwnerCredentialsContext(context, form);
             await _options.Provider.GrantResourceOwnerCredentials(grant);
-            if (!grant.IsValidated || grant.Identity == null)
+            if (grant.IsValidated)
             {
-                WriteError(context, grant.Error ?? "invalid_grant", grant.ErrorDescription);
+                WriteJson(environment, 200, new { access_token = CreateToken(grant.Identity), token_type = "bearer", expires_in = (long)_options.AccessTokenExpireTimeSpan.TotalSeconds });
                 return;
             }
-            WriteJson(context, 200, new Dictionary<string, object>
-            {
-                ["access_token"] = CreateToken(grant.Identity),
-                ["token_type"] = "bearer",
-                ["expires_in"] = (long)_options.AccessTokenExpireTimeSpan.TotalSeconds
-            });
+            WriteJson(environment, 400, new { error = grant.Error ?? "invalid_grant", error_description = grant.ErrorDescription });
         }
 
         private string CreateToken(ClaimsIdentity identity)
         {
-            var issued = DateTime.UtcNow;
             var claims = identity.Claims.ToList();
             var stream = new MemoryStream();
             using (var writer = new BinaryWriter(stream))
             {
                 writer.Write(identity.AuthenticationType ?? string.Empty);
-                writer.Write(issued.Ticks);
-                writer.Write((issued + _options.AccessTokenExpireTimeSpan).Ticks);
+                writer.Write((DateTime.UtcNow + _options.AccessTokenExpireTimeSpan).Ticks);
                 writer.Write(claims.Count);
                 foreach (var claim in claims)
                 {
@@ -191,10 +168,10 @@ namespace Microsoft.Owin.Security.OAuth
         }
 
         // A missing, forged, altered or expired token leaves the request anonymous.
-        private void Authenticate(IOwinContext context)
+        private void Authenticate(IDictionary<string, object> environment)
         {
-            var header = context.Request.Headers.TryGetValue("Authorization", out var values) ? values[0] : null;
-            if (header == null || !header.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase))
+            var header = ((IDictionary<string, string[]>)environment["owin.RequestHeaders"]).TryGetValue("Authorization", out var values) ? values[0] : "";
+            if (!header.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase))
             {
                 return;
             }
@@ -203,17 +180,11 @@ namespace Microsoft.Owin.Security.OAuth
                 using (var reader = new BinaryReader(new MemoryStream(_protector.Unprotect(Convert.FromBase64String(header.Substring(7).Trim())))))
                 {
                     var authenticationType = reader.ReadString();
-                    reader.ReadInt64();
-                    if (new DateTime(reader.ReadInt64(), DateTimeKind.Utc) <= DateTime.UtcNow)
+                    if (new DateTime(reader.ReadInt64(), DateTimeKind.Utc) > DateTime.UtcNow)
                     {
-                        return;
+                        var claims = Enumerable.Range(0, reader.ReadInt32()).Select(i => new Claim(reader.ReadString(), reader.ReadString())).ToList();
+                        environment["server.User"] = new ClaimsPrincipal(new ClaimsIdentity(claims, authenticationType.Length > 0 ? authenticationType : "Bearer"));
                     }
-                    var claims = new List<Claim>();
-                    for (var count = reader.ReadInt32(); count > 0; count--)
-                    {
-                        claims.Add(new Claim(reader.ReadString(), reader.ReadString()));
-                    }
-                    context.Request.User = new ClaimsPrincipal(new ClaimsIdentity(claims, authenticationType.Length > 0 ? authenticationType : "Bearer"));
                 }
             }
             catch (Exception e) when (e is FormatException || e is CryptographicException || e is EndOfStreamException)
@@ -221,22 +192,14 @@ namespace Microsoft.Owin.Security.OAuth
             }
         }
 
-        private static void WriteError(IOwinContext context, string error, string description)
+        private static void WriteJson(IDictionary<string, object> environment, int statusCode, object body)
         {
-            var body = new Dictionary<string, object> { ["error"] = error };
-            if (description != null)
-            {
-                body["error_description"] = description;
-            }
-            WriteJson(context, 400, body);
-        }
-
-        private static void WriteJson(IOwinContext context, int statusCode, Dictionary<string, object> body)
-        {
-            context.Response.StatusCode = statusCode;
-            context.Response.ContentType = "application/json;charset=UTF-8";
-            context.Response.Headers["Cache-Control"] = new[] { "no-cache" };
-            context.Response.Write(JsonConvert.SerializeObject(body));
+            var headers = (IDictionary<string, string[]>)environment["owin.ResponseHeaders"];
+            environment["owin.ResponseStatusCode"] = statusCode;
+            headers["Content-Type"] = new[] { "application/json;charset=UTF-8" };
+            headers["Cache-Control"] = new[] { "no-cache" };
+            var bytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(body, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore }));
+            ((Stream)environment["owin.ResponseBody"]).Write(bytes, 0, bytes.Length);
         }
     }
 }
@@ -249,7 +212,7 @@ namespace Owin
         public static void UseOAuthBearerTokens(this IAppBuilder app, OAuthAuthorizationServerOptions options)
         {
             var middleware = new BearerTokenMiddleware(options, app.GetDataProtectionProvider().Create("OAuth", "Access_Token", "v1"));
-            app.Use(new Func<AppFunc, AppFunc>(next => environment => middleware.InvokeAsync(environment, next)));
+            app.Use(next => environment => middleware.InvokeAsync(environment, next));
         }
     }
 }

@@ -1,12 +1,11 @@
 // Stand-in for Owin (not served by any registry here): the app builder interface the start class receives.
-using System.Collections.Generic;
+using System;
+using AppFunc = System.Func<System.Collections.Generic.IDictionary<string, object>, System.Threading.Tasks.Task>;
 
 namespace Owin
 {
     public interface IAppBuilder
     {
-        IDictionary<string, object> Properties { get; }
-
-        IAppBuilder Use(object middleware, params object[] args);
+        void Use(Func<AppFunc, AppFunc> middleware);
     }
 }
