@@ -3,11 +3,12 @@
 # Usage: ./start.sh        start, print the base URL, stop everything on Ctrl-C or TERM
 #        ./start.sh stop   stop the instance that uses the same MELVANEX_RUN_DIR
 # Environment: MELVANEX_HTTPS_PORT (8443), MELVANEX_HTTP_PORT (8080), MELVANEX_FASTCGI_PORT (9000),
-#              MELVANEX_RUN_DIR (./.run), MELVANEX_DATA_DIR (src/App_Data: melvanex.db and the token key).
+#              MELVANEX_RUN_DIR (./.run), MELVANEX_DATA_DIR (src/App_Data: melvanex.db and the token key),
+#              MELVANEX_APP_DIR (src: the application root, with bin/, Global.asax and Web.config).
 set -euo pipefail
 
 ROOT="$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)"
-APP_DIR="$ROOT/src"
+APP_DIR="$(cd "${MELVANEX_APP_DIR:-$ROOT/src}" && pwd)"
 RUN_DIR="${MELVANEX_RUN_DIR:-$ROOT/.run}"
 HTTPS_PORT="${MELVANEX_HTTPS_PORT:-8443}"
 HTTP_PORT="${MELVANEX_HTTP_PORT:-8080}"

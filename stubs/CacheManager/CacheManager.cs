@@ -3,17 +3,17 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using CacheManager.Redis;
 using CacheManager.SystemRuntimeCaching;
 
 namespace CacheManager.Core
 {
-    public interface ICacheManager<TCacheValue> : IDisposable
+    public interface ICacheManager<TCacheValue>
     {
         IEnumerable<BaseCacheHandle<TCacheValue>> CacheHandles { get; }
         TCacheValue Get(string key, string region);
-        bool Add(string key, TCacheValue value, string region);
         void Put(string key, TCacheValue value, string region);
-        bool Remove(string key, string region);
+        void Remove(string key, string region);
         void ClearRegion(string region);
         void Clear();
     }
@@ -22,23 +22,28 @@ namespace CacheManager.Core
     {
         public static ICacheManager<TCacheValue> FromConfiguration<TCacheValue>(ICacheManagerConfiguration configuration)
         {
-            var handles = ((CacheManagerConfiguration)configuration).Handles.Select(handle => handle.RedisConfigurationKey == null
+            var config = (CacheManagerConfiguration)configuration;
+            var handles = config.Handles.Select(handle => handle.RedisConfigurationKey == null
                 ? new MemoryCacheHandle<TCacheValue>(handle)
-                : throw new NotSupportedException("Redis cache handles arrive with issue 9"));
-            return new LayeredCacheManager<TCacheValue>(handles.ToArray<BaseCacheHandle<TCacheValue>>());
+                : (BaseCacheHandle<TCacheValue>)new RedisCacheHandle<TCacheValue>(handle, config.RedisConfigurations[handle.RedisConfigurationKey]));
+            return new LayeredCacheManager<TCacheValue>(handles.ToArray(), config.BackplaneKey == null ? null : config.RedisConfigurations[config.BackplaneKey]);
         }
     }
 
     /// <summary>
-    /// Reads go from the first handle to the last and copy a hit into the handles above it; writes go to every handle.
+    /// Reads go from the first handle to the last and copy a hit into the handles above it; writes go to every handle,
+    /// and the backplane tells other processes to drop the entries they hold in the handles above the backplane source.
     /// </summary>
     internal sealed class LayeredCacheManager<TCacheValue> : ICacheManager<TCacheValue>
     {
         private readonly BaseCacheHandle<TCacheValue>[] _handles;
+        private readonly RedisBackplane _backplane;
 
-        public LayeredCacheManager(BaseCacheHandle<TCacheValue>[] handles)
+        public LayeredCacheManager(BaseCacheHandle<TCacheValue>[] handles, RedisConnection backplane)
         {
             _handles = handles;
+            if (backplane != null)
+                _backplane = new RedisBackplane(backplane, (action, region, key) => Apply(action, region, key, false));
         }
 
         public IEnumerable<BaseCacheHandle<TCacheValue>> CacheHandles => _handles;
@@ -57,49 +62,38 @@ namespace CacheManager.Core
             return default(TCacheValue);
         }
 
-        public bool Add(string key, TCacheValue value, string region)
-        {
-            if (!_handles[_handles.Length - 1].Add(key, value, region))
-                return false;
-            for (var i = 0; i < _handles.Length - 1; i++)
-                _handles[i].Put(key, value, region);
-            return true;
-        }
-
         public void Put(string key, TCacheValue value, string region)
         {
             foreach (var handle in _handles)
                 handle.Put(key, value, region);
+            _backplane?.Notify("key", region, key);
         }
 
-        public bool Remove(string key, string region)
-        {
-            var removed = false;
-            foreach (var handle in _handles)
-                removed |= handle.Remove(key, region);
-            return removed;
-        }
+        public void Remove(string key, string region) => Apply("key", region, key, true);
 
-        public void ClearRegion(string region)
-        {
-            foreach (var handle in _handles)
-                handle.ClearRegion(region);
-        }
+        public void ClearRegion(string region) => Apply("region", region, null, true);
 
-        public void Clear()
-        {
-            foreach (var handle in _handles)
-                handle.Clear();
-        }
+        public void Clear() => Apply("all", null, null, true);
 
-        public void Dispose()
+        // A change made here reaches every handle and goes out on the backplane; one from another process reaches
+        // only the handles that are not the backplane source.
+        private void Apply(string action, string region, string key, bool local)
         {
-            foreach (var handle in _handles)
-                handle.Dispose();
+            foreach (var handle in _handles.Where(h => local || !h.Configuration.IsBackplaneSource))
+            {
+                if (action == "key")
+                    handle.Remove(key, region);
+                else if (action == "region")
+                    handle.ClearRegion(region);
+                else
+                    handle.Clear();
+            }
+            if (local)
+                _backplane?.Notify(action, region, key);
         }
     }
 
-    public abstract class BaseCacheHandle<TCacheValue> : IDisposable
+    public abstract class BaseCacheHandle<TCacheValue>
     {
         internal BaseCacheHandle(CacheHandleConfiguration configuration)
         {
@@ -123,10 +117,11 @@ namespace CacheManager.Core
             return found;
         }
 
-        internal bool Add(string key, TCacheValue value, string region)
+        // Copies a hit from a handle below into this one, which has just missed it.
+        internal void Add(string key, TCacheValue value, string region)
         {
             Stats.Count(CacheStats.Counter.AddCalls);
-            return AddValue(key, value, region);
+            PutValue(key, value, region);
         }
 
         internal void Put(string key, TCacheValue value, string region)
@@ -135,10 +130,10 @@ namespace CacheManager.Core
             PutValue(key, value, region);
         }
 
-        internal bool Remove(string key, string region)
+        internal void Remove(string key, string region)
         {
             Stats.Count(CacheStats.Counter.RemoveCalls);
-            return RemoveValue(key, region);
+            RemoveValue(key, region);
         }
 
         internal void ClearRegion(string region)
@@ -154,15 +149,15 @@ namespace CacheManager.Core
         }
 
         protected abstract bool TryGetValue(string key, string region, out TCacheValue value);
-        protected abstract bool AddValue(string key, TCacheValue value, string region);
         protected abstract void PutValue(string key, TCacheValue value, string region);
-        protected abstract bool RemoveValue(string key, string region);
+        protected abstract void RemoveValue(string key, string region);
         protected abstract void ClearRegionValues(string region);
         protected abstract void ClearValues();
 
-        public virtual void Dispose()
-        {
-        }
+        // The region's length leads the key, so no region's prefix is the start of another's.
+        protected static string RegionPrefix(string region) => region == null ? "#" : region.Length + "#" + region + "#";
+
+        protected static string FullKey(string key, string region) => RegionPrefix(region) + key;
     }
 
     public sealed class CacheStats

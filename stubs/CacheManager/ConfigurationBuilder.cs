@@ -1,14 +1,14 @@
 // Stand-in for CacheManager.Core (not served by any registry here): the fluent configuration of the cache handles.
 using System;
 using System.Collections.Generic;
+using CacheManager.Redis;
 
 namespace CacheManager.Core
 {
     public enum ExpirationMode
     {
         None,
-        Absolute,
-        Sliding
+        Absolute
     }
 
     public interface ICacheManagerConfiguration
@@ -18,7 +18,7 @@ namespace CacheManager.Core
     internal sealed class CacheManagerConfiguration : ICacheManagerConfiguration
     {
         public List<CacheHandleConfiguration> Handles { get; } = new List<CacheHandleConfiguration>();
-        public Dictionary<string, RedisConfiguration> RedisConfigurations { get; } = new Dictionary<string, RedisConfiguration>();
+        public Dictionary<string, RedisConnection> RedisConfigurations { get; } = new Dictionary<string, RedisConnection>();
         public string BackplaneKey { get; set; }
         public int MaxRetries { get; set; }
         public int RetryTimeout { get; set; }
@@ -40,8 +40,6 @@ namespace CacheManager.Core
         {
             var part = new ConfigurationBuilderCachePart(new CacheManagerConfiguration());
             settings(part);
-            if (part.Configuration.Handles.Count == 0)
-                throw new InvalidOperationException("The cache configuration has no cache handle.");
             return part.Configuration;
         }
     }

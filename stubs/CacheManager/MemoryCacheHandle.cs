@@ -24,22 +24,13 @@ namespace CacheManager.SystemRuntimeCaching
             return item != null;
         }
 
-        protected override bool AddValue(string key, TCacheValue value, string region) => _cache.Add(FullKey(key, region), value, Policy());
-
         protected override void PutValue(string key, TCacheValue value, string region) => _cache.Set(FullKey(key, region), value, Policy());
 
-        protected override bool RemoveValue(string key, string region) => _cache.Remove(FullKey(key, region)) != null;
+        protected override void RemoveValue(string key, string region) => _cache.Remove(FullKey(key, region));
 
         protected override void ClearRegionValues(string region) => RemoveWhere(RegionPrefix(region));
 
         protected override void ClearValues() => RemoveWhere(string.Empty);
-
-        public override void Dispose() => _cache.Dispose();
-
-        // The region's length leads the key, so no region's prefix is the start of another's.
-        private static string RegionPrefix(string region) => region == null ? "#" : region.Length + "#" + region + "#";
-
-        private static string FullKey(string key, string region) => RegionPrefix(region) + key;
 
         private void RemoveWhere(string prefix)
         {
@@ -47,14 +38,9 @@ namespace CacheManager.SystemRuntimeCaching
                 _cache.Remove(key);
         }
 
-        private CacheItemPolicy Policy()
+        private CacheItemPolicy Policy() => new CacheItemPolicy
         {
-            var policy = new CacheItemPolicy();
-            if (Configuration.ExpirationMode == ExpirationMode.Absolute)
-                policy.AbsoluteExpiration = DateTimeOffset.UtcNow + Configuration.ExpirationTimeout;
-            else if (Configuration.ExpirationMode == ExpirationMode.Sliding)
-                policy.SlidingExpiration = Configuration.ExpirationTimeout;
-            return policy;
-        }
+            AbsoluteExpiration = Configuration.ExpirationMode == ExpirationMode.Absolute ? DateTimeOffset.UtcNow + Configuration.ExpirationTimeout : ObjectCache.InfiniteAbsoluteExpiration
+        };
     }
 }

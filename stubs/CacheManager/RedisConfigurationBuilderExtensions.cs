@@ -1,17 +1,13 @@
 // Stand-in for CacheManager.StackExchange.Redis (not served by any registry here): the builder members that record the Redis settings.
+using CacheManager.Redis;
+
 namespace CacheManager.Core
 {
-    internal sealed class RedisConfiguration
-    {
-        public string ConnectionString { get; set; }
-        public int Database { get; set; }
-    }
-
     public static class RedisConfigurationBuilderExtensions
     {
         public static ConfigurationBuilderCachePart WithRedisConfiguration(this ConfigurationBuilderCachePart part, string configurationKey, string connectionString, int database)
         {
-            part.Configuration.RedisConfigurations[configurationKey] = new RedisConfiguration { ConnectionString = connectionString, Database = database };
+            part.Configuration.RedisConfigurations[configurationKey] = new RedisConnection(connectionString, database, part.Configuration);
             return part;
         }
 
