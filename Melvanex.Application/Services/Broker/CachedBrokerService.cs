@@ -17,9 +17,9 @@ namespace Melvanex.Application.Services.Broker
             _cache = cache;
         }
 
-        public Task<IEnumerable<BrokerDTO>> GetAllAsync() => _brokerService.GetAllAsync();
+        public Task<IEnumerable<BrokerDTO>> GetAllAsync() => _cache.GetOrAddAsync("brokers", "Broker", _brokerService.GetAllAsync);
 
-        public Task<BrokerDTO> GetAsync(int id) => _brokerService.GetAsync(id);
+        public Task<BrokerDTO> GetAsync(int id) => _cache.GetOrAddAsync($"broker:{id}", "Broker", () => _brokerService.GetAsync(id));
 
         public Task<BrokerDTO> CreateAsync(CreateBrokerRequest request) => _brokerService.CreateAsync(request);
 

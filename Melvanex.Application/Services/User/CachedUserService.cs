@@ -19,9 +19,9 @@ namespace Melvanex.Application.Services.User
 
         public Task<UserDTO> CreateUserAsync(CreateUserRequest request) => _userService.CreateUserAsync(request);
 
-        public Task<IEnumerable<UserDTO>> GetUsersAsync(int? brokerId) => _userService.GetUsersAsync(brokerId);
+        public Task<IEnumerable<UserDTO>> GetUsersAsync(int? brokerId) => SearchUsers(null, brokerId);
 
-        public Task<UserDTO> GetUserAsync(int id) => _userService.GetUserAsync(id);
+        public Task<UserDTO> GetUserAsync(int id) => _cache.GetOrAddAsync($"user:{id}", "User", () => _userService.GetUserAsync(id));
 
         public Task<UserDTO> UpdateUserAsync(UpdateUserRequest request) => _userService.UpdateUserAsync(request);
 
@@ -33,7 +33,8 @@ namespace Melvanex.Application.Services.User
 
         public Task ResetPasswordAsync(ResetPasswordRequest request) => _userService.ResetPasswordAsync(request);
 
-        public Task<IEnumerable<UserDTO>> SearchUsers(string name, int? brokerId) => _userService.SearchUsers(name, brokerId);
+        public Task<IEnumerable<UserDTO>> SearchUsers(string name, int? brokerId) =>
+            _cache.GetOrAddAsync($"users:{brokerId}:{name}", "User", () => _userService.SearchUsers(name, brokerId));
 
         public Task<UserInvitationHistoryItemDTO> ResendInvitationAsync(int id) => _userService.ResendInvitationAsync(id);
 

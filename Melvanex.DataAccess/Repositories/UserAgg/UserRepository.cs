@@ -10,6 +10,7 @@ namespace Melvanex.DataAccess.Repositories.UserAgg
     public interface IUserRepository : IRepository<User>, IDisposable
     {
         Task<User> FindByEmailAsync(string email);
+        Task<IEnumerable<User>> SearchAsync(string name, int? brokerId);
     }
 
     public class UserRepository : Repository<User>, IUserRepository
@@ -20,5 +21,8 @@ namespace Melvanex.DataAccess.Repositories.UserAgg
 
         public async Task<User> FindByEmailAsync(string email) =>
             (await GetWhereAsync("Email = @email COLLATE NOCASE", new { email })).FirstOrDefault();
+
+        public Task<IEnumerable<User>> SearchAsync(string name, int? brokerId) =>
+            GetWhereAsync("(DisplayName LIKE @like OR Email LIKE @like) AND (@brokerId IS NULL OR BrokerId = @brokerId)", new { like = $"%{name}%", brokerId });
     }
 }
