@@ -110,6 +110,13 @@ CREATE TABLE Contract (
     EndDate DATETIME NOT NULL,
     Price DECIMAL NOT NULL DEFAULT 0,
     RenewalStrategyId INTEGER REFERENCES RenewalStrategy (Id));
+-- A space with its place and the contract of an unarchived master contract running now.
+CREATE VIEW FullSpace AS
+SELECT s.*, a.Name AS AssetName, a.City, a.MarketId, o.Name AS AssetObjectName, f.Number AS FloorNumber,
+    c.Price AS InPlacePrice, c.EndDate AS ContractEndDate, c.Id IS NOT NULL AS IsOccupied
+FROM Space s JOIN Asset a ON a.Id = s.AssetId JOIN AssetObject o ON o.Id = s.AssetObjectId JOIN Floor f ON f.Id = s.FloorId
+LEFT JOIN Contract c ON c.Id = (SELECT c.Id FROM Contract c JOIN MasterContract m ON m.Id = c.MasterContractId
+    WHERE c.SpaceId = s.Id AND NOT m.IsArchived AND datetime('now') BETWEEN c.StartDate AND c.EndDate ORDER BY c.EndDate DESC LIMIT 1);
 CREATE TABLE MasterContractAttachment (Id INTEGER PRIMARY KEY AUTOINCREMENT, MasterContractId INTEGER NOT NULL REFERENCES MasterContract (Id) ON DELETE CASCADE, AttachmentTypeId INTEGER REFERENCES AttachmentType (Id), Name TEXT NOT NULL, ContentType TEXT, BlobName TEXT NOT NULL, CreatedDate DATETIME NOT NULL);
 CREATE TABLE ContractComment (Id INTEGER PRIMARY KEY AUTOINCREMENT, MasterContractId INTEGER NOT NULL REFERENCES MasterContract (Id) ON DELETE CASCADE, UserId INTEGER NOT NULL REFERENCES [User] (Id), Text TEXT NOT NULL, CreatedDate DATETIME NOT NULL);
 

@@ -1,6 +1,8 @@
+using Melvanex.Application.DTO.SpaceAgg;
+
 namespace Melvanex.Application.DTO.GlobalStatsAgg
 {
-    public class GlobalStatsDTO
+    public class GlobalStatsDTO : SpaceStatsDTO
     {
     }
 

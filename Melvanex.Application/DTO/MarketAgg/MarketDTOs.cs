@@ -1,11 +1,15 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace Melvanex.Application.DTO.MarketAgg
 {
     public class MarketDTO
     {
+        public int Id { get; set; }
+        [Required]
+        public string Name { get; set; }
     }
 
-    public class MarketRequest
+    public class MarketRequest : MarketDTO
     {
-        public int Id { get; set; }
     }
 }

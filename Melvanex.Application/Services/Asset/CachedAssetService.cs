@@ -19,11 +19,11 @@ namespace Melvanex.Application.Services.Asset
             _cache = cache;
         }
 
-        public Task<IEnumerable<AssetDTO>> GetAssetsAsync(int? brokerId) => _assetService.GetAssetsAsync(brokerId);
+        public Task<IEnumerable<AssetDTO>> GetAssetsAsync(int? brokerId) => _cache.GetOrAddAsync($"assets:{brokerId}", "Asset", () => _assetService.GetAssetsAsync(brokerId));
 
         public Task<IEnumerable<AssetDTO>> GetAssetsAsync(AssetsSearchRequest request) => _assetService.GetAssetsAsync(request);
 
-        public Task<AssetDTO> GetAsync(int id) => _assetService.GetAsync(id);
+        public Task<AssetDTO> GetAsync(int id) => _cache.GetOrAddAsync($"asset:{id}", "Asset", () => _assetService.GetAsync(id));
 
         public Task<FullAssetDTO> GetFullAsync(int id) => _assetService.GetFullAsync(id);
 
@@ -43,7 +43,7 @@ namespace Melvanex.Application.Services.Asset
 
         public Task<AssetExtendedStatisticsDTO> GetStatisticsAsync(int? assetId) => _assetService.GetStatisticsAsync(assetId);
 
-        public Task<IEnumerable<string>> GetCities() => _assetService.GetCities();
+        public Task<IEnumerable<string>> GetCities() => _cache.GetOrAddAsync("cities", "Asset", _assetService.GetCities);
 
         public Task<GlobalStatsDTO> GetGlobalStatsAsync(GlobalStatsCriteria criteria) => _assetService.GetGlobalStatsAsync(criteria);
 

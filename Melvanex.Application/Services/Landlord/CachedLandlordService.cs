@@ -18,6 +18,6 @@ namespace Melvanex.Application.Services.Landlord
 
         public Task<LandlordShortDTO> CreateAsync(CreateLandlordRequest request) => _landlordService.CreateAsync(request);
 
-        public Task<IEnumerable<LandlordShortDTO>> GetAllAsync(int? brokerId) => _landlordService.GetAllAsync(brokerId);
+        public Task<IEnumerable<LandlordShortDTO>> GetAllAsync(int? brokerId) => _cache.GetOrAddAsync($"landlords:{brokerId}", "Landlord", () => _landlordService.GetAllAsync(brokerId));
     }
 }

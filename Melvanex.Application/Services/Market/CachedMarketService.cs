@@ -22,9 +22,9 @@ namespace Melvanex.Application.Services.Market
 
         public Task DeleteAsync(int id) => _marketService.DeleteAsync(id);
 
-        public Task<IEnumerable<MarketDTO>> GetAllAsync() => _marketService.GetAllAsync();
+        public Task<IEnumerable<MarketDTO>> GetAllAsync() => _cache.GetOrAddAsync("markets", "Market", _marketService.GetAllAsync);
 
-        public Task<MarketDTO> GetAsync(int id) => _marketService.GetAsync(id);
+        public Task<MarketDTO> GetAsync(int id) => _cache.GetOrAddAsync($"market:{id}", "Market", () => _marketService.GetAsync(id));
 
         public Task<IEnumerable<MarketDTO>> Search(string name, int? maxResults) => _marketService.Search(name, maxResults);
     }
