@@ -1,6 +1,7 @@
 using System;
 using System.Web;
 using System.Web.Http;
+using System.Web.Http.Controllers;
 using System.Web.Mvc;
 
 namespace Melvanex.API
@@ -16,8 +17,24 @@ namespace Melvanex.API
                 AppDomain.CurrentDomain.SetData("DataDirectory", dataDirectory);
             }
 
+            // Mono gives the default of an optional enum parameter as its underlying number, which Web API
+            // then refuses to pass to the action; such parameters are bound with the default as the enum.
+            GlobalConfiguration.Configuration.ParameterBindingRules.Insert(0, parameter =>
+                parameter.DefaultValue is int && (Nullable.GetUnderlyingType(parameter.ParameterType) ?? parameter.ParameterType).IsEnum
+                    ? new EnumDefaultParameterDescriptor((ReflectedHttpParameterDescriptor)parameter).BindWithModelBinding()
+                    : null);
+
             GlobalConfiguration.Configure(WebApiConfig.Register);
             FilterConfig.RegisterGlobalFilters(GlobalFilters.Filters);
+        }
+
+        private class EnumDefaultParameterDescriptor : ReflectedHttpParameterDescriptor
+        {
+            public EnumDefaultParameterDescriptor(ReflectedHttpParameterDescriptor parameter) : base(parameter.ActionDescriptor, parameter.ParameterInfo)
+            {
+            }
+
+            public override object DefaultValue => Enum.ToObject(Nullable.GetUnderlyingType(ParameterType) ?? ParameterType, base.DefaultValue);
         }
     }
 }
