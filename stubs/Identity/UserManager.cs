@@ -135,13 +135,6 @@ namespace Microsoft.AspNet.Identity
             return await StampStore.GetSecurityStampAsync(await GetUserAsync(userId));
         }
 
-        public virtual async Task<IdentityResult> UpdateSecurityStampAsync(TKey userId)
-        {
-            var user = await GetUserAsync(userId);
-            await StampStore.SetSecurityStampAsync(user, Guid.NewGuid().ToString());
-            return await UpdateAsync(user);
-        }
-
         public virtual async Task<bool> IsLockedOutAsync(TKey userId)
         {
             var user = await GetUserAsync(userId);
