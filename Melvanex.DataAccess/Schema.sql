@@ -119,6 +119,11 @@ LEFT JOIN Contract c ON c.Id = (SELECT c.Id FROM Contract c JOIN MasterContract 
     WHERE c.SpaceId = s.Id AND NOT m.IsArchived AND datetime('now') BETWEEN c.StartDate AND c.EndDate ORDER BY c.EndDate DESC LIMIT 1);
 CREATE TABLE MasterContractAttachment (Id INTEGER PRIMARY KEY AUTOINCREMENT, MasterContractId INTEGER NOT NULL REFERENCES MasterContract (Id) ON DELETE CASCADE, AttachmentTypeId INTEGER REFERENCES AttachmentType (Id), Name TEXT NOT NULL, ContentType TEXT, BlobName TEXT NOT NULL, CreatedDate DATETIME NOT NULL);
 CREATE TABLE ContractComment (Id INTEGER PRIMARY KEY AUTOINCREMENT, MasterContractId INTEGER NOT NULL REFERENCES MasterContract (Id) ON DELETE CASCADE, UserId INTEGER NOT NULL REFERENCES [User] (Id), Text TEXT NOT NULL, CreatedDate DATETIME NOT NULL);
+-- Contracts with tenant, place and Status (ContractSearchStatus).
+CREATE VIEW FullContract AS
+SELECT c.*, m.ClientId, l.Name AS ClientName, l.IndustryId, s.Area, s.SpaceTypeId, s.AssetObjectId, s.AssetId, a.Name AS AssetName,
+    a.City, a.MarketId, CASE WHEN m.IsArchived THEN 3 WHEN c.StartDate > datetime('now') THEN 1 WHEN c.EndDate < datetime('now') THEN 2 ELSE 0 END AS Status
+FROM Contract c JOIN MasterContract m ON m.Id = c.MasterContractId JOIN Client l ON l.Id = m.ClientId JOIN Space s ON s.Id = c.SpaceId JOIN Asset a ON a.Id = s.AssetId;
 
 CREATE TABLE MultiChange (Id INTEGER PRIMARY KEY AUTOINCREMENT, EntityName TEXT NOT NULL, EntityId INTEGER NOT NULL, UserId INTEGER REFERENCES [User] (Id), ChangeDate DATETIME NOT NULL);
 CREATE TABLE Change (Id INTEGER PRIMARY KEY AUTOINCREMENT, MultiChangeId INTEGER NOT NULL REFERENCES MultiChange (Id) ON DELETE CASCADE, FieldName TEXT NOT NULL, OldValue TEXT, NewValue TEXT);

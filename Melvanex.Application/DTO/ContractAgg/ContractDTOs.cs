@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
 using Melvanex.Application.DTO.MasterContractAgg;
 
 namespace Melvanex.Application.DTO.ContractAgg
@@ -36,32 +37,60 @@ namespace Melvanex.Application.DTO.ContractAgg
 
     public class ContractSearchResultDTO
     {
+        public IEnumerable<ContractSearchItemDTO> Items { get; set; }
+        public int TotalCount { get; set; }
     }
 
-    public class ContractDTO
+    public class ContractItemDTO
     {
+        public int Id { get; set; }
+        public int MasterContractId { get; set; }
+        public int SpaceId { get; set; }
+        public DateTime? StartDate { get; set; }
+        public DateTime? EndDate { get; set; }
+        public decimal Price { get; set; }
+        public int? RenewalStrategyId { get; set; }
+    }
+
+    public class ContractSearchItemDTO : ContractItemDTO
+    {
+        public string ClientName { get; set; }
+        public decimal Area { get; set; }
+        public string AssetName { get; set; }
+        public ContractSearchStatus Status { get; set; }
+    }
+
+    public class ContractDTO : MasterContractDTO
+    {
+        public IEnumerable<ContractItemDTO> Contracts { get; set; }
     }
 
     public class ContractStatsDTO
     {
+        public int Count { get; set; }
+        public int TenantCount { get; set; }
+        public decimal Area { get; set; }
+        public decimal Rent { get; set; }
     }
 
-    public class CreateContractRequest
+    public class CreateContractRequest : MasterContractDTO
     {
+        [Required, MinLength(1)]
+        public UpdateSpaceContractRequest[] Spaces { get; set; }
     }
 
     public class RenewalStrategyDTO
     {
+        public int Id { get; set; }
+        public string Name { get; set; }
     }
 
-    public class ContractFullDTO
+    public class ContractFullDTO : ContractDTO
     {
         public IEnumerable<MasterContractAttachmentDTO> Attachments { get; set; }
     }
 
-    public class UpdateSpaceContractRequest
+    public class UpdateSpaceContractRequest : ContractItemDTO
     {
-        public int MasterContractId { get; set; }
-        public int SpaceId { get; set; }
     }
 }

@@ -1,6 +1,8 @@
+using Melvanex.Application.DTO.DealAgg;
+
 namespace Melvanex.Application.DTO.FunnelAgg
 {
-    public class FunnelDealStatsDTO
+    public class FunnelDealStatsDTO : DealsStagesStatsDTO
     {
     }
 }

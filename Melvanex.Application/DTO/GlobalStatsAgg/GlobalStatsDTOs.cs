@@ -1,3 +1,4 @@
+using Melvanex.Application.DTO.ContractAgg;
 using Melvanex.Application.DTO.SpaceAgg;
 
 namespace Melvanex.Application.DTO.GlobalStatsAgg
@@ -6,23 +7,24 @@ namespace Melvanex.Application.DTO.GlobalStatsAgg
     {
     }
 
-    public class TenantsGlobalStatsDTO
+    public class TenantsGlobalStatsDTO : ContractStatsDTO
     {
     }
 
     public class ActiveDealsGlobalStatsDTO
     {
+        public int Count { get; set; }
     }
 
-    public class ExecutedDealsGlobalStatsDTO
+    public class ExecutedDealsGlobalStatsDTO : ActiveDealsGlobalStatsDTO
     {
     }
 
-    public class DeadDealsGlobalStatsDTO
+    public class DeadDealsGlobalStatsDTO : ActiveDealsGlobalStatsDTO
     {
     }
 
-    public class ActiveTenantsGlobalStatsDTO
+    public class ActiveTenantsGlobalStatsDTO : ContractStatsDTO
     {
     }
 

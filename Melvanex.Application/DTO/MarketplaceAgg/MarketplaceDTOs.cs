@@ -1,11 +1,22 @@
+using System;
+using System.Collections.Generic;
+using Melvanex.Application.DTO.ContractAgg;
+
 namespace Melvanex.Application.DTO.MarketplaceAgg
 {
     public class MarketplaceClientDTO
     {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public int? IndustryId { get; set; }
+        public decimal Area { get; set; }
+        public decimal Rent { get; set; }
+        public DateTime EndDate { get; set; }
     }
 
-    public class FullMarketplaceClientDTO
+    public class FullMarketplaceClientDTO : MarketplaceClientDTO
     {
+        public IEnumerable<ContractSearchItemDTO> Contracts { get; set; }
     }
 
     public class MarketplaceClientSearchCriteriaDTO

@@ -1,6 +1,9 @@
+using Melvanex.Application.DTO.ContractAgg;
+
 namespace Melvanex.Application.DTO.RolloverAgg
 {
-    public class RolloverDTO
+    public class RolloverDTO : ContractStatsDTO
     {
+        public int Year { get; set; }
     }
 }

@@ -1,7 +1,11 @@
+using Melvanex.Application.DTO.SpaceAgg;
+
 namespace Melvanex.Application.DTO.SpaceAvailabilityAgg
 {
-    public class SpaceAvailabilityStatsDTO
+    public class SpaceAvailabilityStatsDTO : SpaceStatsDTO
     {
+        public int AssetId { get; set; }
+        public string AssetName { get; set; }
     }
 
     public class SpaceAvailabilitySearchRequest

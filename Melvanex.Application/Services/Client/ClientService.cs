@@ -1,24 +1,69 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Melvanex.Application.DTO.ClientAgg;
+using Melvanex.Application.DTO.DealAgg;
+using Melvanex.Application.DTO.RepresentativeAgg;
+using Melvanex.Application.Exceptions;
+using Melvanex.Application.TypeAdapter;
+using Melvanex.DataAccess.Repositories.ClientAgg;
+using Melvanex.DataAccess.Repositories.DealAgg;
 
 namespace Melvanex.Application.Services.Client
 {
+    using Melvanex.Domain.Aggregates.ClientAgg;
+    using Melvanex.Domain.Aggregates.DealAgg;
+    using Melvanex.Domain.Aggregates.RepresentativeAgg;
+
     public class ClientService : IClientService
     {
-        public Task<ClientShortDTO> CreateAsync(CreateClientRequest request) => throw new NotImplementedException();
+        private readonly IClientRepository _clients;
+        private readonly IDealRepository _deals;
+        private readonly ITypeAdapter _adapter;
 
-        public Task<IEnumerable<ClientShortDTO>> GetAllAsync(int? brokerId) => throw new NotImplementedException();
+        public ClientService(IClientRepository clients, IDealRepository deals, ITypeAdapter adapter)
+        {
+            _clients = clients;
+            _deals = deals;
+            _adapter = adapter;
+        }
 
-        public Task<ClientDTO> UpdateAsync(UpdateClientRequest request) => throw new NotImplementedException();
+        public async Task<ClientShortDTO> CreateAsync(CreateClientRequest request)
+        {
+            var client = Map<Client>(request);
+            await _clients.InsertAsync(client);
+            return Map<ClientShortDTO>(client);
+        }
 
-        public Task<ClientDTO> GetAsync(int id) => throw new NotImplementedException();
+        public async Task<IEnumerable<ClientShortDTO>> GetAllAsync(int? brokerId) => (await _clients.FindAsync(brokerId, null, null)).Select(Map<ClientShortDTO>).ToList();
 
-        public Task<ClientFullDTO> GetFullClientAsync(int id) => throw new NotImplementedException();
+        public Task<ClientDTO> UpdateAsync(UpdateClientRequest request) => SaveAsync(request, request.BrokerId);
 
-        public Task<ClientDTO> UpdateBasicDataAsync(UpdateClientBasicDataRequest request) => throw new NotImplementedException();
+        public async Task<ClientDTO> GetAsync(int id) => Map<ClientDTO>(await FindAsync(id));
 
-        public Task<IEnumerable<ClientDTO>> SearchByName(string name, int? maxResults) => throw new NotImplementedException();
+        public async Task<ClientFullDTO> GetFullClientAsync(int id)
+        {
+            var client = Map<ClientFullDTO>(await FindAsync(id));
+            client.Representatives = (await _deals.GetByAsync<Representative>(new { ClientId = id })).Select(Map<RepresentativeDTO>).ToList();
+            client.Deals = (await _deals.GetByAsync<Deal>(new { ClientId = id })).Select(Map<DealDTO>).ToList();
+            return client;
+        }
+
+        public async Task<ClientDTO> UpdateBasicDataAsync(UpdateClientBasicDataRequest request) => await SaveAsync(request, (await FindAsync(request.Id)).BrokerId);
+
+        public async Task<IEnumerable<ClientDTO>> SearchByName(string name, int? maxResults) => (await _clients.FindAsync(null, name, maxResults)).Select(Map<ClientDTO>).ToList();
+
+        private async Task<ClientDTO> SaveAsync(UpdateClientBasicDataRequest request, int? brokerId)
+        {
+            var client = Map<Client>(request);
+            client.BrokerId = brokerId;
+            if (!await _clients.UpdateAsync(client))
+                throw new NotFoundException("Client not found");
+            return Map<ClientDTO>(client);
+        }
+
+        private async Task<Client> FindAsync(int id) => await _clients.GetAsync(id) ?? throw new NotFoundException("Client not found");
+
+        private T Map<T>(object source) => _adapter.Create<object, T>(source);
     }
 }

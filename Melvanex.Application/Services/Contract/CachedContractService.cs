@@ -19,9 +19,10 @@ namespace Melvanex.Application.Services.Contract
 
         public Task<ContractSearchResultDTO> FindByCriteriaAsync(ContractSearchCriteriaDTO criteria) => _contractService.FindByCriteriaAsync(criteria);
 
-        public Task<ContractDTO> GetAsync(int contractId) => _contractService.GetAsync(contractId);
+        public Task<ContractDTO> GetAsync(int contractId) => _cache.GetOrAddAsync($"contract:{contractId}", "Contract", () => _contractService.GetAsync(contractId));
 
-        public Task<ContractFullDTO> GetFullAsync(int contractId) => _contractService.GetFullAsync(contractId);
+        public Task<ContractFullDTO> GetFullAsync(int contractId) =>
+            _cache.GetOrAddAsync($"contract-full:{contractId}", "Contract", () => _contractService.GetFullAsync(contractId));
 
         public Task<ContractStatsDTO> GetStatsByCriteriaAsync(ContractSearchCriteriaDTO criteria) => _contractService.GetStatsByCriteriaAsync(criteria);
 

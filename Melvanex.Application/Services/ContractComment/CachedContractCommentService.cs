@@ -18,6 +18,7 @@ namespace Melvanex.Application.Services.ContractComment
 
         public Task<ContractCommentDto> CreateAsync(ContractCommentRequest request) => _contractCommentService.CreateAsync(request);
 
-        public Task<IEnumerable<ContractCommentSearchItemDto>> FindByContractIdAsync(int contractId, int offset, int count) => _contractCommentService.FindByContractIdAsync(contractId, offset, count);
+        public Task<IEnumerable<ContractCommentSearchItemDto>> FindByContractIdAsync(int contractId, int offset, int count) =>
+            _cache.GetOrAddAsync($"contract-comments:{contractId}:{offset}:{count}", "Contract", () => _contractCommentService.FindByContractIdAsync(contractId, offset, count));
     }
 }

@@ -16,6 +16,7 @@ namespace Melvanex.Application.Services.DealDeadOutcome
             _cache = cache;
         }
 
-        public Task<IEnumerable<DealDeadStageOutcomeDTO>> GetLocalizedDealDeadStageOutcomes() => _dealDeadOutcomeService.GetLocalizedDealDeadStageOutcomes();
+        public Task<IEnumerable<DealDeadStageOutcomeDTO>> GetLocalizedDealDeadStageOutcomes() =>
+            _cache.GetOrAddAsync($"dealoutcomes:{_dealDeadOutcomeService.LocaleId}", "DealDeadOutcome", _dealDeadOutcomeService.GetLocalizedDealDeadStageOutcomes);
     }
 }

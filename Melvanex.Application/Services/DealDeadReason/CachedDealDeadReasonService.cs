@@ -16,6 +16,7 @@ namespace Melvanex.Application.Services.DealDeadReason
             _cache = cache;
         }
 
-        public Task<IEnumerable<DealDeadStageReasonDTO>> GetLocalizedDealDeadStageReasons() => _dealDeadReasonService.GetLocalizedDealDeadStageReasons();
+        public Task<IEnumerable<DealDeadStageReasonDTO>> GetLocalizedDealDeadStageReasons() =>
+            _cache.GetOrAddAsync($"dealreasons:{_dealDeadReasonService.LocaleId}", "DealDeadReason", _dealDeadReasonService.GetLocalizedDealDeadStageReasons);
     }
 }

@@ -1,12 +1,17 @@
-using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Melvanex.Application.Context;
 using Melvanex.Application.DTO.DealAgg;
+using Melvanex.DataAccess.Repositories.DealAgg;
 
 namespace Melvanex.Application.Services.DealDeadReason
 {
-    public class DealDeadReasonService : IDealDeadReasonService
+    public class DealDeadReasonService : LocalizedLookupService<DealDeadStageReasonDTO>, IDealDeadReasonService
     {
-        public Task<IEnumerable<DealDeadStageReasonDTO>> GetLocalizedDealDeadStageReasons() => throw new NotImplementedException();
+        public DealDeadReasonService(IDealDeadStageReasonLocaleRepository repository, IUserContext<int> userContext) : base(repository, userContext)
+        {
+        }
+
+        public Task<IEnumerable<DealDeadStageReasonDTO>> GetLocalizedDealDeadStageReasons() => GetAsync();
     }
 }

@@ -16,6 +16,7 @@ namespace Melvanex.Application.Services.DealStage
             _cache = cache;
         }
 
-        public Task<IEnumerable<DealStageDTO>> GetLocalizedDealStages() => _dealStageService.GetLocalizedDealStages();
+        public Task<IEnumerable<DealStageDTO>> GetLocalizedDealStages() =>
+            _cache.GetOrAddAsync($"dealstages:{_dealStageService.LocaleId}", "DealStage", _dealStageService.GetLocalizedDealStages);
     }
 }

@@ -16,6 +16,7 @@ namespace Melvanex.Application.Services.DealType
             _cache = cache;
         }
 
-        public Task<IEnumerable<DealTypeDTO>> GetLocalizedDealTypes() => _dealTypeService.GetLocalizedDealTypes();
+        public Task<IEnumerable<DealTypeDTO>> GetLocalizedDealTypes() =>
+            _cache.GetOrAddAsync($"dealtypes:{_dealTypeService.LocaleId}", "DealType", _dealTypeService.GetLocalizedDealTypes);
     }
 }

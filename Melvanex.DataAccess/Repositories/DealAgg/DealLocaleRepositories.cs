@@ -5,59 +5,65 @@ using Melvanex.Domain.Aggregates.DealAgg;
 
 namespace Melvanex.DataAccess.Repositories.DealAgg
 {
-    public interface IDealTypeLocaleRepository : IRepository<DealTypeLocale>
+    /// <summary>
+    /// The Id and Name of a lookup's rows in one locale.
+    /// </summary>
+    public interface ILocalizedRepository
     {
-        Task<IEnumerable<DealTypeLocale>> GetByLocaleAsync(int localeId);
+        Task<IEnumerable<T>> GetByLocaleAsync<T>(int localeId);
     }
 
-    public class DealTypeLocaleRepository : Repository<DealTypeLocale>, IDealTypeLocaleRepository
+    public abstract class LocalizedRepository<TEntity> : Repository<TEntity> where TEntity : class
+    {
+        protected LocalizedRepository(string connectionStringName) : base(connectionStringName)
+        {
+        }
+
+        public Task<IEnumerable<T>> GetByLocaleAsync<T>(int localeId) => QueryAsync<T>(
+            $"SELECT {typeof(TEntity).Name.Replace("Locale", "Id")} AS Id, Name FROM {typeof(TEntity).Name} WHERE LocaleId = @localeId", new { localeId });
+    }
+
+    public interface IDealTypeLocaleRepository : IRepository<DealTypeLocale>, ILocalizedRepository
+    {
+    }
+
+    public class DealTypeLocaleRepository : LocalizedRepository<DealTypeLocale>, IDealTypeLocaleRepository
     {
         public DealTypeLocaleRepository(string connectionStringName) : base(connectionStringName)
         {
         }
-
-        public Task<IEnumerable<DealTypeLocale>> GetByLocaleAsync(int localeId) => GetWhereAsync("LocaleId = @localeId", new { localeId });
     }
 
-    public interface IDealStageLocaleRepository : IRepository<DealStageLocale>
+    public interface IDealStageLocaleRepository : IRepository<DealStageLocale>, ILocalizedRepository
     {
-        Task<IEnumerable<DealStageLocale>> GetByLocaleAsync(int localeId);
     }
 
-    public class DealStageLocaleRepository : Repository<DealStageLocale>, IDealStageLocaleRepository
+    public class DealStageLocaleRepository : LocalizedRepository<DealStageLocale>, IDealStageLocaleRepository
     {
         public DealStageLocaleRepository(string connectionStringName) : base(connectionStringName)
         {
         }
-
-        public Task<IEnumerable<DealStageLocale>> GetByLocaleAsync(int localeId) => GetWhereAsync("LocaleId = @localeId", new { localeId });
     }
 
-    public interface IDealDeadStageReasonLocaleRepository : IRepository<DealDeadStageReasonLocale>
+    public interface IDealDeadStageReasonLocaleRepository : IRepository<DealDeadStageReasonLocale>, ILocalizedRepository
     {
-        Task<IEnumerable<DealDeadStageReasonLocale>> GetByLocaleAsync(int localeId);
     }
 
-    public class DealDeadStageReasonLocaleRepository : Repository<DealDeadStageReasonLocale>, IDealDeadStageReasonLocaleRepository
+    public class DealDeadStageReasonLocaleRepository : LocalizedRepository<DealDeadStageReasonLocale>, IDealDeadStageReasonLocaleRepository
     {
         public DealDeadStageReasonLocaleRepository(string connectionStringName) : base(connectionStringName)
         {
         }
-
-        public Task<IEnumerable<DealDeadStageReasonLocale>> GetByLocaleAsync(int localeId) => GetWhereAsync("LocaleId = @localeId", new { localeId });
     }
 
-    public interface IDealDeadStageOutcomeLocaleRepository : IRepository<DealDeadStageOutcomeLocale>
+    public interface IDealDeadStageOutcomeLocaleRepository : IRepository<DealDeadStageOutcomeLocale>, ILocalizedRepository
     {
-        Task<IEnumerable<DealDeadStageOutcomeLocale>> GetByLocaleAsync(int localeId);
     }
 
-    public class DealDeadStageOutcomeLocaleRepository : Repository<DealDeadStageOutcomeLocale>, IDealDeadStageOutcomeLocaleRepository
+    public class DealDeadStageOutcomeLocaleRepository : LocalizedRepository<DealDeadStageOutcomeLocale>, IDealDeadStageOutcomeLocaleRepository
     {
         public DealDeadStageOutcomeLocaleRepository(string connectionStringName) : base(connectionStringName)
         {
         }
-
-        public Task<IEnumerable<DealDeadStageOutcomeLocale>> GetByLocaleAsync(int localeId) => GetWhereAsync("LocaleId = @localeId", new { localeId });
     }
 }

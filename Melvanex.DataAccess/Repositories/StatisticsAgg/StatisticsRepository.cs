@@ -1,12 +1,12 @@
-using Melvanex.Domain.Aggregates.DealAgg;
+using Melvanex.DataAccess.Repositories.ContractAgg;
 
 namespace Melvanex.DataAccess.Repositories.StatisticsAgg
 {
-    public interface IStatisticsRepository
+    public interface IStatisticsRepository : IContractRepository
     {
     }
 
-    public class StatisticsRepository : Repository<Deal>, IStatisticsRepository
+    public class StatisticsRepository : ContractRepository, IStatisticsRepository
     {
         public StatisticsRepository(string connectionStringName) : base(connectionStringName)
         {
