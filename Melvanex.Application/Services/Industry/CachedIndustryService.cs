@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Melvanex.Application.DTO.IndustryAgg;
-using Melvanex.Application.Context;
 using Melvanex.Infrastructure.Cache.Base;
 
 namespace Melvanex.Application.Services.Industry
@@ -10,16 +9,14 @@ namespace Melvanex.Application.Services.Industry
     {
         private readonly IndustryService _industryService;
         private readonly IAppCacheProvider _cache;
-        private readonly IUserContext<int> _userContext;
 
-        public CachedIndustryService(IndustryService industryService, IAppCacheProvider cache, IUserContext<int> userContext)
+        public CachedIndustryService(IndustryService industryService, IAppCacheProvider cache)
         {
             _industryService = industryService;
             _cache = cache;
-            _userContext = userContext;
         }
 
         public Task<IEnumerable<IndustryDTO>> GetIndustryLocalizations() =>
-            _cache.GetOrAddAsync($"industries:{_userContext.User.LocaleId}", "Industry", _industryService.GetIndustryLocalizations);
+            _cache.GetOrAddAsync($"industries:{_industryService.LocaleId}", "Industry", _industryService.GetIndustryLocalizations);
     }
 }

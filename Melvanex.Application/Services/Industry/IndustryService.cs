@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading.Tasks;
 using Melvanex.Application.Context;
 using Melvanex.Application.DTO.IndustryAgg;
@@ -7,18 +6,12 @@ using Melvanex.DataAccess.Repositories.IndustryAgg;
 
 namespace Melvanex.Application.Services.Industry
 {
-    public class IndustryService : IIndustryService
+    public class IndustryService : LocalizedLookupService<IndustryDTO>, IIndustryService
     {
-        private readonly IIndustryLocaleRepository _industryLocaleRepository;
-        private readonly IUserContext<int> _userContext;
-
-        public IndustryService(IIndustryLocaleRepository industryLocaleRepository, IUserContext<int> userContext)
+        public IndustryService(IIndustryLocaleRepository repository, IUserContext<int> userContext) : base(repository, userContext)
         {
-            _industryLocaleRepository = industryLocaleRepository;
-            _userContext = userContext;
         }
 
-        public async Task<IEnumerable<IndustryDTO>> GetIndustryLocalizations() =>
-            (await _industryLocaleRepository.GetByLocaleAsync(_userContext.User.LocaleId)).Select(i => new IndustryDTO { Id = i.IndustryId, Name = i.Name }).ToList();
+        public Task<IEnumerable<IndustryDTO>> GetIndustryLocalizations() => GetAsync();
     }
 }

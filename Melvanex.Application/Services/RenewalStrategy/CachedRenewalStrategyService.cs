@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Melvanex.Application.Context;
 using Melvanex.Application.DTO.ContractAgg;
 using Melvanex.Infrastructure.Cache.Base;
 
@@ -10,16 +9,14 @@ namespace Melvanex.Application.Services.RenewalStrategy
     {
         private readonly RenewalStrategyService _renewalStrategyService;
         private readonly IAppCacheProvider _cache;
-        private readonly IUserContext<int> _userContext;
 
-        public CachedRenewalStrategyService(RenewalStrategyService renewalStrategyService, IAppCacheProvider cache, IUserContext<int> userContext)
+        public CachedRenewalStrategyService(RenewalStrategyService renewalStrategyService, IAppCacheProvider cache)
         {
             _renewalStrategyService = renewalStrategyService;
             _cache = cache;
-            _userContext = userContext;
         }
 
-        public Task<IEnumerable<RenewalStrategyDTO>> GetLocalizedRenewalStrategies() => _cache.GetOrAddAsync(
-            $"renewalstrategies:{_userContext.User.LocaleId}", "RenewalStrategy", _renewalStrategyService.GetLocalizedRenewalStrategies);
+        public Task<IEnumerable<RenewalStrategyDTO>> GetLocalizedRenewalStrategies() =>
+            _cache.GetOrAddAsync($"renewalstrategies:{_renewalStrategyService.LocaleId}", "RenewalStrategy", _renewalStrategyService.GetLocalizedRenewalStrategies);
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading.Tasks;
 using Melvanex.Application.Context;
 using Melvanex.Application.DTO.ContractAgg;
@@ -7,18 +6,12 @@ using Melvanex.DataAccess.Repositories.ContractAgg;
 
 namespace Melvanex.Application.Services.RenewalStrategy
 {
-    public class RenewalStrategyService : IRenewalStrategyService
+    public class RenewalStrategyService : LocalizedLookupService<RenewalStrategyDTO>, IRenewalStrategyService
     {
-        private readonly IRenewalStrategyLocaleRepository _strategies;
-        private readonly IUserContext<int> _userContext;
-
-        public RenewalStrategyService(IRenewalStrategyLocaleRepository strategies, IUserContext<int> userContext)
+        public RenewalStrategyService(IRenewalStrategyLocaleRepository repository, IUserContext<int> userContext) : base(repository, userContext)
         {
-            _strategies = strategies;
-            _userContext = userContext;
         }
 
-        public async Task<IEnumerable<RenewalStrategyDTO>> GetLocalizedRenewalStrategies() => (await _strategies.GetByLocaleAsync(_userContext.User.LocaleId))
-            .Select(s => new RenewalStrategyDTO { Id = s.RenewalStrategyId, Name = s.Name }).ToList();
+        public Task<IEnumerable<RenewalStrategyDTO>> GetLocalizedRenewalStrategies() => GetAsync();
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Melvanex.Application.Context;
 using Melvanex.Application.DTO.RoleAgg;
 using Melvanex.Infrastructure.Cache.Base;
 
@@ -10,19 +9,17 @@ namespace Melvanex.Application.Services.Role
     {
         private readonly RoleService _roleService;
         private readonly IAppCacheProvider _cache;
-        private readonly IUserContext<int> _userContext;
 
-        public CachedRoleService(RoleService roleService, IAppCacheProvider cache, IUserContext<int> userContext)
+        public CachedRoleService(RoleService roleService, IAppCacheProvider cache)
         {
             _roleService = roleService;
             _cache = cache;
-            _userContext = userContext;
         }
 
         public Task<IEnumerable<RoleDTO>> GetLocalizedRolesAsync() =>
-            _cache.GetOrAddAsync($"roles:{_userContext.User.LocaleId}", "Role", _roleService.GetLocalizedRolesAsync);
+            _cache.GetOrAddAsync($"roles:{_roleService.LocaleId}", "Role", _roleService.GetLocalizedRolesAsync);
 
         public Task<RoleDTO> GetLocalizedRoleAsync(int id) =>
-            _cache.GetOrAddAsync($"role:{_userContext.User.LocaleId}:{id}", "Role", () => _roleService.GetLocalizedRoleAsync(id));
+            _cache.GetOrAddAsync($"role:{_roleService.LocaleId}:{id}", "Role", () => _roleService.GetLocalizedRoleAsync(id));
     }
 }

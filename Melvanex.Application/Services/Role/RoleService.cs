@@ -11,30 +11,15 @@ namespace Melvanex.Application.Services.Role
     /// <summary>
     /// Roles named in the current user's locale.
     /// </summary>
-    public class RoleService : IRoleService
+    public class RoleService : LocalizedLookupService<RoleDTO>, IRoleService
     {
-        private readonly IRoleLocaleRepository _roleLocaleRepository;
-        private readonly IUserContext<int> _userContext;
-
-        public RoleService(IRoleLocaleRepository roleLocaleRepository, IUserContext<int> userContext)
+        public RoleService(IRoleLocaleRepository repository, IUserContext<int> userContext) : base(repository, userContext)
         {
-            _roleLocaleRepository = roleLocaleRepository;
-            _userContext = userContext;
         }
 
-        public async Task<IEnumerable<RoleDTO>> GetLocalizedRolesAsync()
-        {
-            var roles = await _roleLocaleRepository.GetByLocaleAsync(_userContext.User.LocaleId);
-            return roles.Select(r => new RoleDTO { Id = r.RoleId, Name = r.Name }).ToList();
-        }
+        public Task<IEnumerable<RoleDTO>> GetLocalizedRolesAsync() => GetAsync();
 
-        public async Task<RoleDTO> GetLocalizedRoleAsync(int id)
-        {
-            var role = (await GetLocalizedRolesAsync()).FirstOrDefault(r => r.Id == id);
-            if (role == null)
-                throw new NotFoundException($"Role {id} not found");
-
-            return role;
-        }
+        public async Task<RoleDTO> GetLocalizedRoleAsync(int id) =>
+            (await GetAsync()).FirstOrDefault(r => r.Id == id) ?? throw new NotFoundException($"Role {id} not found");
     }
 }

@@ -16,17 +16,14 @@ namespace Melvanex.DataAccess.Repositories.AttachmentTypeAgg
         }
     }
 
-    public interface IAttachmentTypeLocaleRepository : IRepository<AttachmentTypeLocale>
+    public interface IAttachmentTypeLocaleRepository : IRepository<AttachmentTypeLocale>, ILocalizedRepository
     {
-        Task<IEnumerable<AttachmentTypeLocale>> GetByLocaleAsync(int localeId);
     }
 
-    public class AttachmentTypeLocaleRepository : Repository<AttachmentTypeLocale>, IAttachmentTypeLocaleRepository
+    public class AttachmentTypeLocaleRepository : LocalizedRepository<AttachmentTypeLocale>, IAttachmentTypeLocaleRepository
     {
         public AttachmentTypeLocaleRepository(string connectionStringName) : base(connectionStringName)
         {
         }
-
-        public Task<IEnumerable<AttachmentTypeLocale>> GetByLocaleAsync(int localeId) => GetWhereAsync("LocaleId = @localeId", new { localeId });
     }
 }

@@ -38,17 +38,14 @@ namespace Melvanex.DataAccess.Repositories.ContractAgg
             SqlCriteria.Build(criteria, Filters) + (group == null ? "" : " GROUP BY 1 ORDER BY 1"), criteria);
     }
 
-    public interface IRenewalStrategyLocaleRepository : IRepository<RenewalStrategyLocale>
+    public interface IRenewalStrategyLocaleRepository : IRepository<RenewalStrategyLocale>, ILocalizedRepository
     {
-        Task<IEnumerable<RenewalStrategyLocale>> GetByLocaleAsync(int localeId);
     }
 
-    public class RenewalStrategyLocaleRepository : Repository<RenewalStrategyLocale>, IRenewalStrategyLocaleRepository
+    public class RenewalStrategyLocaleRepository : LocalizedRepository<RenewalStrategyLocale>, IRenewalStrategyLocaleRepository
     {
         public RenewalStrategyLocaleRepository(string connectionStringName) : base(connectionStringName)
         {
         }
-
-        public Task<IEnumerable<RenewalStrategyLocale>> GetByLocaleAsync(int localeId) => GetWhereAsync("LocaleId = @localeId", new { localeId });
     }
 }

@@ -5,17 +5,14 @@ using Melvanex.Domain.Aggregates.IndustryAgg;
 
 namespace Melvanex.DataAccess.Repositories.IndustryAgg
 {
-    public interface IIndustryLocaleRepository : IRepository<IndustryLocale>
+    public interface IIndustryLocaleRepository : IRepository<IndustryLocale>, ILocalizedRepository
     {
-        Task<IEnumerable<IndustryLocale>> GetByLocaleAsync(int localeId);
     }
 
-    public class IndustryLocaleRepository : Repository<IndustryLocale>, IIndustryLocaleRepository
+    public class IndustryLocaleRepository : LocalizedRepository<IndustryLocale>, IIndustryLocaleRepository
     {
         public IndustryLocaleRepository(string connectionStringName) : base(connectionStringName)
         {
         }
-
-        public Task<IEnumerable<IndustryLocale>> GetByLocaleAsync(int localeId) => GetWhereAsync("LocaleId = @localeId", new { localeId });
     }
 }

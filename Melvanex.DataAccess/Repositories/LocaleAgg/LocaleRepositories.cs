@@ -18,7 +18,6 @@ namespace Melvanex.DataAccess.Repositories.LocaleAgg
 
     public interface ILocalizedLocaleRepository : IRepository<LocalizedLocale>
     {
-        Task<IEnumerable<LocalizedLocale>> GetByLocaleAsync(int localeId);
     }
 
     public class LocalizedLocaleRepository : Repository<LocalizedLocale>, ILocalizedLocaleRepository
@@ -26,7 +25,5 @@ namespace Melvanex.DataAccess.Repositories.LocaleAgg
         public LocalizedLocaleRepository(string connectionStringName) : base(connectionStringName)
         {
         }
-
-        public Task<IEnumerable<LocalizedLocale>> GetByLocaleAsync(int localeId) => GetWhereAsync("LocaleId = @localeId", new { localeId });
     }
 }

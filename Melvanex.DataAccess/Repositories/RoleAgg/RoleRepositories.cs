@@ -17,17 +17,14 @@ namespace Melvanex.DataAccess.Repositories.RoleAgg
         }
     }
 
-    public interface IRoleLocaleRepository : IRepository<RoleLocale>
+    public interface IRoleLocaleRepository : IRepository<RoleLocale>, ILocalizedRepository
     {
-        Task<IEnumerable<RoleLocale>> GetByLocaleAsync(int localeId);
     }
 
-    public class RoleLocaleRepository : Repository<RoleLocale>, IRoleLocaleRepository
+    public class RoleLocaleRepository : LocalizedRepository<RoleLocale>, IRoleLocaleRepository
     {
         public RoleLocaleRepository(string connectionStringName) : base(connectionStringName)
         {
         }
-
-        public Task<IEnumerable<RoleLocale>> GetByLocaleAsync(int localeId) => GetWhereAsync("LocaleId = @localeId", new { localeId });
     }
 }

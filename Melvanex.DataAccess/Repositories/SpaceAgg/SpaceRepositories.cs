@@ -59,17 +59,14 @@ namespace Melvanex.DataAccess.Repositories.SpaceAgg
             new { assetId, spaceId });
     }
 
-    public interface ISpaceTypeLocaleRepository : IRepository<SpaceTypeLocale>
+    public interface ISpaceTypeLocaleRepository : IRepository<SpaceTypeLocale>, ILocalizedRepository
     {
-        Task<IEnumerable<SpaceTypeLocale>> GetByLocaleAsync(int localeId);
     }
 
-    public class SpaceTypeLocaleRepository : Repository<SpaceTypeLocale>, ISpaceTypeLocaleRepository
+    public class SpaceTypeLocaleRepository : LocalizedRepository<SpaceTypeLocale>, ISpaceTypeLocaleRepository
     {
         public SpaceTypeLocaleRepository(string connectionStringName) : base(connectionStringName)
         {
         }
-
-        public Task<IEnumerable<SpaceTypeLocale>> GetByLocaleAsync(int localeId) => GetWhereAsync("LocaleId = @localeId", new { localeId });
     }
 }

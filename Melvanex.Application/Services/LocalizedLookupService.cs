@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Melvanex.Application.Context;
-using Melvanex.DataAccess.Repositories.DealAgg;
+using Melvanex.DataAccess.Repositories;
 
 namespace Melvanex.Application.Services
 {
