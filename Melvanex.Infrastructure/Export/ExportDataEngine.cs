@@ -1,14 +1,17 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using OfficeOpenXml;
 
 namespace Melvanex.Infrastructure.Export
 {
     /// <summary>
-    /// Writes rows to a one-sheet .xlsx: a header of the public property names (or their [DisplayName]), then one row per item.
+    /// Writes rows to a one-sheet .xlsx: a header of the public property names (or their [DisplayName]), then one row per item;
+    /// a list is written as its items joined by commas.
     /// </summary>
     public class ExportDataEngine : IExportDataEngine
     {
@@ -32,7 +35,8 @@ namespace Melvanex.Infrastructure.Export
                     for (var column = 0; column < properties.Length; column++)
                     {
                         var cell = sheet.Cells[row, column + 1];
-                        cell.Value = properties[column].GetValue(item);
+                        var value = properties[column].GetValue(item);
+                        cell.Value = value is IEnumerable list && !(value is string) ? string.Join(", ", list.Cast<object>()) : value;
                         if (cell.Value is DateTime)
                             cell.Style.Numberformat.Format = "yyyy-mm-dd hh:mm";
                     }

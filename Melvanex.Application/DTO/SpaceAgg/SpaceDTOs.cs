@@ -108,13 +108,15 @@ namespace Melvanex.Application.DTO.SpaceAgg
     }
 
     /// <summary>
-    /// All: every space; Available: the spaces marked available; OnlyAvailable: those of them vacant now.
+    /// All: every space; Available: the spaces marked available; OnlyAvailable: those of them vacant now;
+    /// Unavailable: the spaces not marked available.
     /// </summary>
     public enum SpaceSearchAvailabilities
     {
         All = 0,
         Available = 1,
-        OnlyAvailable = 2
+        OnlyAvailable = 2,
+        Unavailable = 3
     }
 
     public enum SpaceSearchStatuses

@@ -35,7 +35,7 @@ namespace Melvanex.DataAccess.Repositories.SpaceAgg
             "MarketId IN @MarketIds", "Area >= @AreaFrom", "Area <= @AreaTo", "AskingPrice >= @AskingPriceFrom", "AskingPrice <= @AskingPriceTo",
             "InPlacePrice >= @InPlacePriceFrom", "InPlacePrice <= @InPlacePriceTo", "ContractEndDate >= @ContractExpirationDateFrom",
             "ContractEndDate <= @ContractExpirationDateTo", "FloorNumber >= @FloorFrom", "FloorNumber <= @FloorTo", "IsArchived = @Status",
-            "(@Availability = 0 OR IsAvailable AND (@Availability = 1 OR NOT IsOccupied))"
+            "(@Availability = 0 OR @Availability = 3 AND NOT IsAvailable OR @Availability IN (1, 2) AND IsAvailable AND (@Availability = 1 OR NOT IsOccupied))"
         };
 
         public FullSpaceRepository(string connectionStringName) : base(connectionStringName)
