@@ -13,7 +13,6 @@ namespace CacheManager.Core
         IEnumerable<BaseCacheHandle<TCacheValue>> CacheHandles { get; }
         TCacheValue Get(string key, string region);
         void Put(string key, TCacheValue value, string region);
-        void Remove(string key, string region);
         void ClearRegion(string region);
         void Clear();
     }
@@ -68,8 +67,6 @@ namespace CacheManager.Core
                 handle.Put(key, value, region);
             _backplane?.Notify("key", region, key);
         }
-
-        public void Remove(string key, string region) => Apply("key", region, key, true);
 
         public void ClearRegion(string region) => Apply("region", region, null, true);
 

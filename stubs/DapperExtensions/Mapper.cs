@@ -33,12 +33,6 @@ namespace DapperExtensions.Mapper
         public KeyType KeyType { get; private set; }
         public bool Ignored { get; private set; }
 
-        public PropertyMap Column(string columnName)
-        {
-            ColumnName = columnName;
-            return this;
-        }
-
         public PropertyMap Key(KeyType keyType)
         {
             KeyType = keyType;

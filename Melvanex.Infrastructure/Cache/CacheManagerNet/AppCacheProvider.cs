@@ -48,12 +48,6 @@ namespace Melvanex.Infrastructure.Cache.CacheManagerNet
             return value;
         }
 
-        public object Get(string key, string region) => _cacheManager.Get(key, region);
-
-        public void Put(string key, object value, string region) => _cacheManager.Put(key, value, region);
-
-        public void Remove(string key, string region) => _cacheManager.Remove(key, region);
-
         public void ClearRegion(string region) => _cacheManager.ClearRegion(region);
 
         public void Clear() => _cacheManager.Clear();
