@@ -64,6 +64,9 @@ GET {{a}} imageUrl:null,isArchived:false
 GET {{image}} 404
 DELETE {{a}} isArchived:true
 GET api/assets/filtered?assetStates=1 {{id}}
+GET {{a}} marketId:{{market}}
+DELETE api/markets/{{market}}
+GET {{a}} marketId:null
 """);
         }
 

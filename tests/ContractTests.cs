@@ -33,7 +33,7 @@ namespace Melvanex.Tests
                 $"&stlte=2021-01-01&name=ta&twr={tower}&ot=1&ind=1&ct=Lugo&mr={market}&srt=price&ord=1&ps=1 clientName:TA,area:50.0",
                 $"GET api/contracts/search?{q}&st=2 totalCount:1}}", $"GET api/contracts/stats?{q} {{count:2,tenantCount:1,area:150.0,rent:2200.0}}",
                 $"GET api/contracts/industrystats?{q}&ct=Lugo&mr={market} [{{industryId:1,count:2,", $"GET api/statistics/global/tenants/active?{q}&ind=1 tenantCount:1,",
-                $"GET api/contracts/global-stats?assetIds={asset}&marketIds={market} rent:2200.0", $"GET api/space-availability/stats?{q}&mr={market} occupiedArea:150.0",
+                $"GET api/contracts/global-stats?assetIds={asset}&marketIds={market} rent:2200.0", $"GET api/space-availability/stats?{q}&mr={market} assetCount:1,count:2,totalArea:150.0,occupiedArea:150.0",
                 $"GET api/rollover?assetIds={asset}&ct=Lugo [{{year:2030,count:1,tenantCount:1,area:50.0,",
                 $"GET api/marketplace/clients/active?{q}&ind=1 [{{id:{a},name:TA,", $"GET api/marketplace/clients/all?{q}&ord=1&pg=2&ps=1 [{{id:{a},",
                 $"GET api/marketplace/clients/past?{q} [{{id:{b},name:TB,",

@@ -43,8 +43,10 @@ namespace Melvanex.Tests
             await Go($"PUT {d}/details leadUserId:1,dealTypeId:1,areaFrom:60", new { id = deal, leadUserId = 1, dealTypeId = 1, areaFrom = 60, areaTo = 90, markets = new[] { m }, spaceTypes = new[] { 1 } });
             var o = await Id($"{d}/options", new[] { option, option with { viewingDate = DateTime.UtcNow } }, "PUT");
             await Go($"POST {d}/attachments?documentTypeId=1 attachments/", new MultipartFormDataContent { { new ByteArrayContent(new byte[1]) { Headers = { ContentType = new("text/plain") } }, "f", "a.txt" } });
-            await All($"GET api/deals/search?st=4&agte=60&alte=90&{q}&ot=1&ind=2&dealTypes=1&leadUsers=1&srt=areaTo&ord=1&ps=5 totalCount:1", $"GET api/deals/viewingstat?{q} viewings:2",
-                $"GET api/marketplace/dealstagesstats?{q} {{stage:4,count:1}}", "GET api/marketplace/topactives name:Basic", "GET api/marketplace/topinquiries []", "GET api/marketplace/recentdeals name:Basic",
+            await Go($"PUT {d}/dead 500", new { });
+            await All($"GET api/deals/search?st=4&agte=60&alte=90&{q}&ot=1&ind=2&dealTypes=1&leadUsers=1&srt=areaTo&ord=1&ps=5 markets:[{m}],spaceTypes:[1]}}],totalCount:1",
+                $"GET {d}/full isDead:false", $"GET {c}/full markets:[{m}],spaceTypes:[1]", $"GET api/deals/viewingstat?{q} viewings:2",
+                $"GET api/marketplace/dealstagesstats?{q} {{stage:4,count:1}}", "GET api/marketplace/topactives spaceTypes:[1]", "GET api/marketplace/topinquiries []", "GET api/marketplace/recentdeals name:Basic",
                 "GET api/marketplace/activitystats count:", $"GET api/funnel/deal-stats?{q} {{stage:3,count:1}}", $"DELETE {d}/representatives/{rep} 204", $"POST {d}/representatives/{rep} 204",
                 $"GET {d}/comments?offset=0&count=1 Hi", $"DELETE {d}/options/{o} 204", "GET api/deals/leadusers admin@", $"GET {d}/history userId:1",
                 $"GET {d}/history DealStageId,oldValue:1,newValue:4", "GET api/dealtypes New lease", "GET api/dealstagereasons Price", "GET api/dealstageoutcomes Leased elsewhere");

@@ -34,7 +34,8 @@ namespace Melvanex.Tests
                 "JOIN (SELECT 0 AS n, '2020-01-01' AS s, '2099-01-01' AS e UNION SELECT 1, '2090-01-01', '2095-01-01' UNION SELECT 2, '2010-01-01', '2015-01-01' UNION SELECT 3, '2020-01-01', '2099-01-01') " +
                 "ON m.Id = (SELECT MAX(Id) FROM MasterContract) - CASE n WHEN 2 THEN 1 WHEN 3 THEN 0 ELSE 2 END; " +
                 "INSERT INTO Deal (ClientId, DealStageId, IsDead, CreatedDate, UpdatedDate) SELECT (SELECT MAX(Id) FROM Client), s, d, '2024-01-01', '2024-01-01' FROM (SELECT 1 AS s, 0 AS d UNION SELECT 6, 0 UNION SELECT 2, 1); " +
-                $"INSERT INTO DealOption (DealId, AssetId) SELECT Id, {asset} FROM Deal ORDER BY Id DESC LIMIT 3");
+                $"INSERT INTO DealOption (DealId, AssetId) SELECT Id, {asset} FROM Deal ORDER BY Id DESC LIMIT 3; " +
+                "INSERT INTO DealSpaceType (DealId, SpaceTypeId) SELECT Id, 4 FROM Deal ORDER BY Id DESC LIMIT 3");
             var assetId = _api.Sql("SELECT MAX(Id) FROM Asset");
 
             var client = await _api.AdminClientAsync();
@@ -44,6 +45,8 @@ namespace Melvanex.Tests
             Assert.Equal($"{file}.xlsx", response.Content.Headers.ContentDisposition.FileName.Trim('"'));
             Assert.Equal(body.Length, response.Content.Headers.ContentLength);
             Assert.Equal(1 + rows, Rows(body));
+            if (export.EndsWith("deals"))
+                Assert.Contains("<t>4</t>", new StreamReader(new ZipArchive(new MemoryStream(body)).GetEntry("xl/sharedStrings.xml").Open()).ReadToEnd());
 
             Assert.Equal(1, Rows(await client.GetByteArrayAsync($"api/exportdata/{export}?assets=0&assetIds=0")));
         }

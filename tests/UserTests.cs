@@ -43,8 +43,8 @@ namespace Melvanex.Tests
             Assert.Contains($"\"id\":{id},", await admin.GetStringAsync("api/users"));
             Assert.Single((await Call(admin.GetAsync("api/users?brokerId=" + brokerId))).EnumerateArray());
             await Call(admin.GetAsync("api/users/999999"), NotFound);
-            await Call(admin.PutAsJsonAsync($"api/users/{id}", new { id, email, displayName = "Renamed", roleId = 2 }));
-            Assert.Contains("Renamed", await admin.GetStringAsync($"api/users/{id}"));
+            await Call(admin.PutAsJsonAsync($"api/users/{id}", new { id, email, displayName = "Renamed", roleId = 2, localeId = 2 }));
+            Assert.Contains("\"localeId\":2", await admin.GetStringAsync($"api/users/{id}"));
             Assert.Contains("Renamed", await admin.GetStringAsync("api/users/search?name=renamed"));
 
             client = _api.Client(await _api.TokenAsync(email, Password));

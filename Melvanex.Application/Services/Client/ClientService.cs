@@ -45,7 +45,7 @@ namespace Melvanex.Application.Services.Client
         {
             var client = Map<ClientFullDTO>(await FindAsync(id));
             client.Representatives = (await _deals.GetByAsync<Representative>(new { ClientId = id })).Select(Map<RepresentativeDTO>).ToList();
-            client.Deals = (await _deals.GetByAsync<Deal>(new { ClientId = id })).Select(Map<DealDTO>).ToList();
+            client.Deals = await Services.Deal.DealService.LinkAsync(_deals, (await _deals.GetByAsync<Deal>(new { ClientId = id })).Select(Map<DealDTO>));
             return client;
         }
 

@@ -107,10 +107,8 @@ namespace Melvanex.Application.Services.Deal
 
         public async Task<DealFullDTO> GetFullAsync(int id)
         {
-            var deal = (await _deals.FindAsync<DealFullDTO>(new { Id = id })).FirstOrDefault() ?? throw new NotFoundException("Deal not found");
+            var deal = (await LinkAsync(_deals, await _deals.FindAsync<DealFullDTO>(new { Id = id }))).FirstOrDefault() ?? throw new NotFoundException("Deal not found");
             var keys = new { DealId = id };
-            deal.Markets = (await _deals.GetByAsync<DealMarket>(keys)).Select(m => m.MarketId).ToArray();
-            deal.SpaceTypes = (await _deals.GetByAsync<DealSpaceType>(keys)).Select(t => t.SpaceTypeId).ToArray();
             deal.Representatives = (await _deals.GetByAsync<DealRepresentative>(keys)).Select(r => r.RepresentativeId).ToArray();
             deal.Options = await GetOptionsAsync(id);
             deal.Attachments = (await _deals.GetByAsync<DealAttachment>(keys)).Select(Map<DealAttachmentDTO>).ToList();
@@ -118,7 +116,7 @@ namespace Melvanex.Application.Services.Deal
         }
 
         public async Task<DealSearchResponse> FindByCriteria(DealSearchCriteriaDTO criteria) =>
-            new DealSearchResponse { Items = await _deals.FindAsync<DealSearchItemDTO>(criteria), TotalCount = await _deals.CountAsync(criteria) };
+            new DealSearchResponse { Items = await LinkAsync(_deals, await _deals.FindAsync<DealSearchItemDTO>(criteria)), TotalCount = await _deals.CountAsync(criteria) };
 
         public async Task<DocumentFile> GetDocument(int dealId, int attachmentId)
         {
@@ -136,11 +134,11 @@ namespace Melvanex.Application.Services.Deal
 
         public async Task<DealDeadStageInformationDTO> MakeDeadDeal(int dealId, DealDeadStageRequest request)
         {
-            await EditAsync(dealId, d => d.IsDead = true);
             var information = Map<DealDeadStageInformation>(request);
-            information.DealId = dealId;
+            information.DealId = (await FindAsync(dealId)).Id;
             information.CreatedDate = DateTime.UtcNow;
             await _deals.AddAsync(information);
+            await EditAsync(dealId, d => d.IsDead = true);
             return Map<DealDeadStageInformationDTO>(information);
         }
 
@@ -154,8 +152,20 @@ namespace Melvanex.Application.Services.Deal
 
         public async Task DeleteAsync(int id) => await _deals.DeleteAsync(await FindAsync(id));
 
-        private Task<IEnumerable<T>> TopAsync<T>(string sortBy, DealStages[] stages) =>
-            _deals.FindAsync<T>(new { Stages = stages, IsDead = false, SortBy = sortBy, SortDirection = 1, PageSize = 10, PageNumber = 1 });
+        internal static async Task<List<T>> LinkAsync<T>(IDealRepository deals, IEnumerable<T> items) where T : DealDTO
+        {
+            var list = items.ToList();
+            foreach (var deal in list)
+            {
+                var keys = new { DealId = deal.Id };
+                deal.Markets = (await deals.GetByAsync<DealMarket>(keys)).Select(m => m.MarketId).ToArray();
+                deal.SpaceTypes = (await deals.GetByAsync<DealSpaceType>(keys)).Select(t => t.SpaceTypeId).ToArray();
+            }
+            return list;
+        }
+
+        private async Task<IEnumerable<T>> TopAsync<T>(string sortBy, DealStages[] stages) where T : DealDTO =>
+            await LinkAsync(_deals, await _deals.FindAsync<T>(new { Stages = stages, IsDead = false, SortBy = sortBy, SortDirection = 1, PageSize = 10, PageNumber = 1 }));
 
         private async Task SetLinksAsync(UpdateDealDetailsRequest request, int dealId)
         {

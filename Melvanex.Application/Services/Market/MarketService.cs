@@ -33,7 +33,11 @@ namespace Melvanex.Application.Services.Market
             return await SaveAsync(request, _marketRepository.UpdateAsync);
         }
 
-        public async Task DeleteAsync(int id) => await SaveAsync(await FindAsync(id), _marketRepository.DeleteAsync);
+        public async Task DeleteAsync(int id)
+        {
+            await SaveAsync(await FindAsync(id), _marketRepository.DeleteAsync);
+            _eventBus.Publish(new EntityChangedEvent("Asset"));
+        }
 
         public async Task<IEnumerable<MarketDTO>> GetAllAsync() => (await _marketRepository.GetAllAsync()).Select(ToDTO).ToList();
 

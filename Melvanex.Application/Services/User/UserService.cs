@@ -133,6 +133,8 @@ namespace Melvanex.Application.Services.User
             user.DisplayName = request.DisplayName;
             user.RoleId = request.RoleId;
             user.BrokerId = request.BrokerId;
+            if (request.LocaleId != 0)
+                user.LocaleId = request.LocaleId;
             return user;
         }
 

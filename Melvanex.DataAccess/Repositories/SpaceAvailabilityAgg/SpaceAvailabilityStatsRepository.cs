@@ -16,7 +16,7 @@ namespace Melvanex.DataAccess.Repositories.SpaceAvailabilityAgg
         {
         }
 
-        public Task<IEnumerable<T>> GetStatsAsync<T>(object criteria) => QueryAsync<T>("SELECT AssetId, AssetName, COUNT(*) AS Count, " +
+        public Task<IEnumerable<T>> GetStatsAsync<T>(object criteria) => QueryAsync<T>("SELECT AssetId, AssetName, COUNT(DISTINCT AssetId) AS AssetCount, COUNT(*) AS Count, " +
             "TOTAL(Area) AS TotalArea, TOTAL(IsOccupied * Area) AS OccupiedArea, TOTAL(IsAvailable * (1 - IsOccupied) * Area) AS AvailableArea, " +
             "TOTAL(InPlacePrice * Area) AS Income FROM FullSpace" + SqlCriteria.Build(criteria, new[] { "AssetId IN @Assets", "City IN @Cities", "MarketId IN @Markets" }) +
             " AND NOT IsArchived GROUP BY AssetId", criteria);
