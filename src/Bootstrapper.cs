@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Reflection;
 using System.Web.Http;
 using DapperExtensions;
@@ -31,7 +33,6 @@ namespace Melvanex.API
     {
 
         private const string DefaultAdminEmail = "admin@company.example";
-        private const string DefaultAdminPassword = "<DEFAULT_ADMIN_PASSWORD>";
         private const string DefaultAdminDisplayName = "Site Administrator";
 
         public static void Initialize(IAppBuilder app)
@@ -117,9 +118,11 @@ namespace Melvanex.API
             // The lookup by email makes repeated startups create the account only once.
             if (userManager.FindByEmail(DefaultAdminEmail) == null)
             {
-                // If Create fails, for example when the password fails validation, the result is
-                // not checked and no admin exists.
-                userManager.Create(new User() {Email = DefaultAdminEmail, RoleId = 1, DisplayName = DefaultAdminDisplayName }, DefaultAdminPassword);
+                // The password is the DefaultAdminPassword app setting. If Create fails, for example
+                // when the password fails validation, startup stops with its errors.
+                var result = userManager.Create(new User() {Email = DefaultAdminEmail, RoleId = 1, DisplayName = DefaultAdminDisplayName }, ConfigurationManager.AppSettings["DefaultAdminPassword"]);
+                if (!result.Succeeded)
+                    throw new InvalidOperationException(string.Join(";", result.Errors));
             }
         }
     }

@@ -124,7 +124,7 @@ GET api/spaces/statsext?{{q.Replace("av=0", "av=2")}} count:2
 GET api/assets/statistics?assetId={{asset}} income:1200.0
 GET api/assets/global-stats?marketIds={{market}}&cities=Vigo assetCount:1,
 GET {{a}}/ranges minArea:30.0,maxArea:100.0
-GET api/deals/objects?marketIds={{market}}&unitTypeIds=1 U30
+GET api/deals/objects?marketIds={{market}}&unitTypeIds=1&availability= U30
 GET api/spaces/search?assets={{asset}} count:3
 GET api/objects?onlyAvailable=true {id:{{tower}},
 GET {{t}}/plan isOccupied:true

@@ -40,7 +40,7 @@ namespace Melvanex.Tests
             Assert.Equal("plan.PDF 7", $"{file.Headers.GetValues("X-File-Name").Single()} {(await file.Content.ReadAsByteArrayAsync()).Single()}");
             await Go($"POST {d}/comments dealId:{deal}", new { dealId = 0, text = "Hi" });
             await Go($"PUT {d}/stage 204", new { dealStageId = 4 });
-            await Go($"PUT {d}/details leadUserId:1,dealTypeId:1,areaFrom:60", new { id = deal, leadUserId = 1, dealTypeId = 1, areaFrom = 60, areaTo = 90, markets = new[] { m }, spaceTypes = new[] { 1 } });
+            await Go($"PUT {d}/details leadUserId:1,dealTypeId:1,areaFrom:60", new { leadUserId = 1, dealTypeId = 1, areaFrom = 60, areaTo = 90, markets = new[] { m }, spaceTypes = new[] { 1 } });
             var o = await Id($"{d}/options", new[] { option, option with { viewingDate = DateTime.UtcNow } }, "PUT");
             await Go($"POST {d}/attachments?documentTypeId=1 attachments/", new MultipartFormDataContent { { new ByteArrayContent(new byte[1]) { Headers = { ContentType = new("text/plain") } }, "f", "a.txt" } });
             await Go($"PUT {d}/dead 500", new { });

@@ -39,7 +39,7 @@ namespace Melvanex.Tests
             var assetId = _api.Sql("SELECT MAX(Id) FROM Asset");
 
             var client = await _api.AdminClientAsync();
-            var response = await client.GetAsync($"api/exportdata/{export}?assets={assetId}&assetIds={assetId}");
+            var response = await client.GetAsync($"api/exportdata/{export}?assets={assetId}&assetIds={assetId}&ord=&av=&st=");
             var body = await response.Content.ReadAsByteArrayAsync();
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             Assert.Equal($"{file}.xlsx", response.Content.Headers.ContentDisposition.FileName.Trim('"'));

@@ -13,11 +13,13 @@ namespace Melvanex.Tests
     }
 
     /// <summary>
-    /// Runs the program from a copy of src/ whose cache section turns Redis on, against a redis-server of its own.
+    /// Runs the program from a copy of src/ whose cache section turns Redis on and sets another admin password, against a redis-server of its own.
     /// </summary>
     [Collection("redis")]
     public class RedisCacheTests
     {
+        private const string Password = "Other-admin-1";
+
         [Fact]
         public async Task CachedRead_OutlivesARestart_InRedis_UntilAReset()
         {
@@ -34,19 +36,19 @@ namespace Melvanex.Tests
             var app = Directory.CreateTempSubdirectory("melvanex-redis-").FullName;
             Run("cp", "-r", Path.Combine(src, "bin"), Path.Combine(src, "Global.asax"), Path.Combine(src, "NLog.config"), app);
             File.WriteAllText(Path.Combine(app, "Web.config"), File.ReadAllText(Path.Combine(src, "Web.config"))
-                .Replace("useRedis=\"false\"", "useRedis=\"true\"").Replace("127.0.0.1:6379", "127.0.0.1:" + port).Replace("redisDatabase=\"0\"", "redisDatabase=\"5\""));
+                .Replace("useRedis=\"false\"", "useRedis=\"true\"").Replace("127.0.0.1:6379", "127.0.0.1:" + port).Replace("redisDatabase=\"0\"", "redisDatabase=\"5\"").Replace("&lt;DEFAULT_ADMIN_PASSWORD&gt;", Password));
             using var redis = Process.Start("redis-server", new[] { "--bind", "127.0.0.1", "--port", port, "--save", "", "--appendonly", "no", "--logfile", Path.Combine(app, "redis.log") });
             Environment.SetEnvironmentVariable("MELVANEX_APP_DIR", app);
             try
             {
                 using (var api = new ApiFixture())
-                    Assert.Equal(HttpStatusCode.OK, (await (await api.AdminClientAsync()).GetAsync("api/roles")).StatusCode);
+                    Assert.Equal(HttpStatusCode.OK, (await api.Client(await api.TokenAsync(password: Password)).GetAsync("api/roles")).StatusCode);
                 Assert.InRange(long.Parse(Redis("ttl", Redis("--scan", "--pattern", "*roles:1"))), 86000, 86400);
                 Redis("set", "other", "1");
 
                 using (var api = new ApiFixture())
                 {
-                    var admin = await api.AdminClientAsync();
+                    var admin = api.Client(await api.TokenAsync(password: Password));
                     var hits = await RedisHitsAsync(admin);
                     Assert.Contains("Administrator", await admin.GetStringAsync("api/roles"));
                     Assert.Equal(hits + 1, await RedisHitsAsync(admin));

@@ -43,7 +43,7 @@ namespace Melvanex.Tests
             Assert.Contains($"\"id\":{id},", await admin.GetStringAsync("api/users"));
             Assert.Single((await Call(admin.GetAsync("api/users?brokerId=" + brokerId))).EnumerateArray());
             await Call(admin.GetAsync("api/users/999999"), NotFound);
-            await Call(admin.PutAsJsonAsync($"api/users/{id}", new { id, email, displayName = "Renamed", roleId = 2, localeId = 2 }));
+            await Call(admin.PutAsJsonAsync($"api/users/{id}", new { email, displayName = "Renamed", roleId = 2, localeId = 2 }));
             Assert.Contains("\"localeId\":2", await admin.GetStringAsync($"api/users/{id}"));
             Assert.Contains("Renamed", await admin.GetStringAsync("api/users/search?name=renamed"));
 

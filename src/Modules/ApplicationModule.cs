@@ -168,7 +168,9 @@ namespace Melvanex.API.Modules
             container.Register<IEmailService, EmailService>(Lifestyle.Scoped);
 
             // Cached HTTP per request instances
-            container.Register(() => HttpContext.Current, Lifestyle.Scoped);
+            // Verification runs outside any request, where HttpContext.Current is null and the
+            // container refuses a null, so an empty context stands in for it then.
+            container.Register(() => container.IsVerifying ? new HttpContext(new HttpRequest(null, "http://localhost/", null), new HttpResponse(null)) : HttpContext.Current, Lifestyle.Scoped);
             // Resolved lazily per scope, so the OWIN context is only looked up when a
             // request-scoped consumer actually asks for it.
             container.Register<IOwinContext>(() =>

@@ -94,7 +94,7 @@ namespace Melvanex.API.WebServices {
             // refused with 415 before the body is read.
             if (!Request.Content.IsMimeMultipartContent())
             {
-                throw new UnsupportedMediaTypeException(null, null);
+                throw new HttpResponseException(HttpStatusCode.UnsupportedMediaType);
             }
             InMemoryMultipartFormDataStreamProvider provider = await Request.Content.ReadAsMultipartAsync(new InMemoryMultipartFormDataStreamProvider());
             // The "model" form field must hold the CreateAssetRequest as JSON; without it the
@@ -228,7 +228,7 @@ namespace Melvanex.API.WebServices {
                 PageNumber = pg,
                 PageSize = ps,
                 SortBy = srt,
-                SortDirection = ord.Value
+                SortDirection = ord ?? 0
             };
 			return await _assetService.FindByCriteria(request);
 		}

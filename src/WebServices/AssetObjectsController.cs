@@ -159,10 +159,9 @@ namespace Melvanex.API.WebServices
             [FromUri]int[] marketIds = null, [FromUri]int[] unitTypeIds = null,
             decimal? areaFrom = null, decimal? areaTo = null, SpaceSearchAvailabilities? availability = SpaceSearchAvailabilities.OnlyAvailable)
         {
-            // availability is nullable, but .Value throws if it is null; the default only applies
-            // when the parameter is absent, so an explicit empty value from the client must not
-            // bind to null.
-            return await _assetObjectService.GetAssetObjectByMarketsIdAsync(marketIds, unitTypeIds, areaFrom, areaTo, availability.Value);
+            // The default only applies when the parameter is absent; an empty value binds to null
+            // and falls back to the same default.
+            return await _assetObjectService.GetAssetObjectByMarketsIdAsync(marketIds, unitTypeIds, areaFrom, areaTo, availability ?? SpaceSearchAvailabilities.OnlyAvailable);
         }
 
         /// <summary>

@@ -50,7 +50,7 @@ namespace Melvanex.API.WebServices
             // Brokers are created from multipart form data so that a picture can arrive with the
             // fields; any other content type is rejected before reading.
             if (!Request.Content.IsMimeMultipartContent())
-                throw new UnsupportedMediaTypeException(null, null);
+                throw new HttpResponseException(HttpStatusCode.UnsupportedMediaType);
             // The whole multipart body is buffered in memory, so the picture's size is bounded
             // only by request limits set elsewhere.
             var provider = await Request.Content.ReadAsMultipartAsync(new InMemoryMultipartFormDataStreamProvider());

@@ -42,9 +42,9 @@ namespace Melvanex.API.WebServices
         [HttpGet]
         public async System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<ContractCommentSearchItemDto>> GetComments(int id, int? offset = 0, int? count = 10)
         {
-            // offset and count are nullable with defaults 0 and 10, but .Value throws if a client
-            // sends them empty, such as count=.
-            return await _commentService.FindByContractIdAsync(id, offset.Value, count.Value);
+            // offset and count default to 0 and 10, also when a client sends them empty, such as
+            // count=.
+            return await _commentService.FindByContractIdAsync(id, offset ?? 0, count ?? 10);
         }
     }
 }

@@ -58,8 +58,8 @@ namespace Melvanex.API.WebServices
             int? ps = 10)
         {
             // The defaults mean that with no query string the search returns page 1 with 10 items,
-            // sorted by name in direction 0 and status 0. Because the nullable parameters default
-            // to values, calling .Value only fails when a client explicitly sends an empty value.
+            // sorted by name in direction 0 and status 0. An empty value, such as "?pg=", binds to
+            // null and falls back to the same default.
             var criteria = new ContractSearchCriteriaDTO
             {
                 InPlacePriceFrom = (decimal?) ipgte,
@@ -72,11 +72,11 @@ namespace Melvanex.API.WebServices
                 OfficeTypes = ot,
                 Industires = ind,
                 SortBy = srt,
-                SortDirection = ord.Value,
-                PageNumber = pg.Value,
-                Status = (ContractSearchStatus) st.Value,
+                SortDirection = ord ?? 0,
+                PageNumber = pg ?? 1,
+                Status = (ContractSearchStatus)(st ?? 0),
                 AssetIds = assets,
-                PageSize = ps.Value,
+                PageSize = ps ?? 10,
                 Name = name,
                 Cities = ct,
                 Markets = mr
@@ -143,7 +143,7 @@ namespace Melvanex.API.WebServices
                 Towers = twr,
                 OfficeTypes = ot,
                 Industires = ind,
-                Status = (ContractSearchStatus)st.Value,
+                Status = (ContractSearchStatus)(st ?? 0),
                 AssetIds = assets,
                 Name = name
             };

@@ -42,9 +42,9 @@ namespace Melvanex.API.WebServices
         [HttpGet]
         public async System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<DealCommentDTO>> GetComments(int id, int? offset = 0, int? count = 10)
         {
-            // A query like offset= binds to null despite the default, and .Value would then throw;
-            // the defaults ask for the first 10 comments.
-            return await _commentService.FindByDealIdAsync(id, offset.Value, count.Value);
+            // A query like offset= binds to null and falls back to the default; the defaults ask
+            // for the first 10 comments.
+            return await _commentService.FindByDealIdAsync(id, offset ?? 0, count ?? 10);
         }
     }
 }

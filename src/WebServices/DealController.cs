@@ -35,7 +35,7 @@ namespace Melvanex.API.WebServices
         public async Task<DealDTO> CreateDeal()
         {
             if (!Request.Content.IsMimeMultipartContent())
-                throw new UnsupportedMediaTypeException(null, null);
+                throw new HttpResponseException(HttpStatusCode.UnsupportedMediaType);
 
             // The whole multipart body is buffered in memory, so request size limits are the only
             // bound on memory used per upload.
@@ -109,7 +109,7 @@ namespace Melvanex.API.WebServices
 
         [HttpPut]
         [Route("api/deals/{id}/details")]
-        public async Task<DealFullDTO> UpdateDealDetails(UpdateDealDetailsRequest request)
+        public async Task<DealFullDTO> UpdateDealDetails(int id, UpdateDealDetailsRequest request)
         {
             if (request == null)
                 throw new BadRequestException("None of required parameters specified");
@@ -117,6 +117,7 @@ namespace Melvanex.API.WebServices
             if (!ModelState.IsValid)
                 throw new BadRequestException($"Errors: {string.Join(";", ModelState.Values.SelectMany(v => v.Errors).Select(e => e.ErrorMessage))}");
 
+            request.Id = id;
             var dealInfoDtos = await _dealService.UpdateAsync(request);
             return dealInfoDtos;
         }
@@ -181,7 +182,7 @@ namespace Melvanex.API.WebServices
                 PageNumber = pg,
                 PageSize = ps,
                 SortBy = srt,
-                SortDirection = ord.Value,
+                SortDirection = ord ?? 0,
                 AssetIds = assetIds,
                 IsDead = isDead,
                 Stages = stages,
@@ -229,7 +230,7 @@ namespace Melvanex.API.WebServices
         public async Task<DealAttachmentDTO> UploadDocument(int id, int documentTypeId)
         {
             // This endpoint reports a non-multipart body as a bad request, whereas CreateDeal
-            // throws UnsupportedMediaTypeException for the same case.
+            // answers 415 for the same case.
             if (!Request.Content.IsMimeMultipartContent())
                 throw new BadRequestException("Unsupported media type");
 

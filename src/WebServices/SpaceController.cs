@@ -58,11 +58,9 @@ namespace Melvanex.API.WebServices
             [FromUri] int[] ot = null, [FromUri]string[] ct = null, [FromUri] int[] mr = null,
             string srt = "unit", int? ord = 0, int? pg = 1, int? ps = 10)
         {
-            // Every query value maps one to one onto the criteria request. The .Value reads on
-            // ord, pg, ps and av throw if a caller passes the parameter empty (for example
-            // "?pg="), since binding then yields null instead of the declared default; without any
-            // query parameters the defaults are sort "unit", direction 0, page 1, size 10 and
-            // availability Available.
+            // Every query value maps one to one onto the criteria request. An empty ord, pg, ps
+            // or av (for example "?pg=") binds to null and falls back to its default; the defaults
+            // are sort "unit", direction 0, page 1, size 10 and availability Available.
             var request = new SpaceSearchCriteriaRequest
             {
                 AreaFrom = agte,
@@ -78,12 +76,12 @@ namespace Melvanex.API.WebServices
                 Towers = twr,
                 OfficeTypes = ot,
                 SortBy = srt,
-                SortDirection = ord.Value,
-                PageNumber = pg.Value,
-                Availability = av.Value,
+                SortDirection = ord ?? 0,
+                PageNumber = pg ?? 1,
+                Availability = av ?? SpaceSearchAvailabilities.Available,
                 Status = st == null ? null : (SpaceSearchStatuses?)st.Value,
                 AssetIds = assets,
-                PageSize = ps.Value,
+                PageSize = ps ?? 10,
                 Cities = ct,
                 Markets = mr
             };
@@ -290,7 +288,7 @@ namespace Melvanex.API.WebServices
                 FloorTo = flte,
                 Towers = twr,
                 OfficeTypes = ot,
-                Availability = av.Value,
+                Availability = av ?? SpaceSearchAvailabilities.Available,
                 AssetIds = assets
             };
             return await _spaceService.GetStatsByCriteriaAsync(request);
@@ -346,12 +344,12 @@ namespace Melvanex.API.WebServices
                 Towers = twr,
                 OfficeTypes = ot,
                 SortBy = srt,
-                SortDirection = ord.Value,
-                PageNumber = pg.Value,
-                Availability = av.Value,
+                SortDirection = ord ?? 0,
+                PageNumber = pg ?? 1,
+                Availability = av ?? SpaceSearchAvailabilities.Available,
                 Status = st == null ? null : (SpaceSearchStatuses?)st.Value,
                 AssetIds = assets,
-                PageSize = ps.Value,
+                PageSize = ps ?? 10,
                 Cities = ct,
                 Markets = mr
             };

@@ -102,7 +102,7 @@ namespace Melvanex.API.WebServices
                 Towers = twr,
                 OfficeTypes = ot,
                 Industires = ind,
-                Status = (ContractSearchStatus)st.Value,
+                Status = (ContractSearchStatus)(st ?? 0),
                 AssetIds = assets,
                 Name = name,
                 Cities = ct,

@@ -45,9 +45,10 @@ namespace Melvanex.API.WebServices
 
         [HttpPut]
         [Route("api/users/{id}")]
-        public async Task<UserDTO> UpdateUser(UpdateUserRequest request)
+        public async Task<UserDTO> UpdateUser(int id, UpdateUserRequest request)
         {
             if (request == null || !ModelState.IsValid) throw new BadRequestException();
+            request.Id = id;
 
             return await _userService.UpdateUserAsync(request);
         }
