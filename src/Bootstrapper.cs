@@ -78,8 +78,8 @@ namespace Melvanex.API
             var cacheServiceEventHandler = container.GetInstance<CacheService>();
             registry.Register(cacheServiceEventHandler);
 
-            var IChangeTrackingServiceEventHandler = container.GetInstance<IChangeTrackingService>();
-            registry.Register(IChangeTrackingServiceEventHandler);
+            var changeTrackingServiceEventHandler = container.GetInstance<IChangeTrackingService>();
+            registry.Register(changeTrackingServiceEventHandler);
         }
 
         /// <summary>

@@ -28,20 +28,20 @@ namespace Melvanex.API.WebServices
         private readonly IIdentityService _identityService;
         private readonly IUserContext<int> _userContext;
         private readonly ITypeAdapter _typeAdapter;
-        private readonly ISettingsService _settingSettings;
+        private readonly ISettingsService _settingsService;
 
         public AccountController(
             ISecurityService securityService, 
             IIdentityService identityService, 
             IUserContext<int> userContext,
             ITypeAdapter typeAdapter,
-            ISettingsService settingSettings)
+            ISettingsService settingsService)
         {
             _securityService = securityService;
             _identityService = identityService;
             _userContext = userContext;
             _typeAdapter = typeAdapter;
-            _settingSettings = settingSettings;
+            _settingsService = settingsService;
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace Melvanex.API.WebServices
         [Route("api/account/settings")]
         public async Task<UserSettingsDTO> GetCurrentUserSettings()
         {
-            return await _settingSettings.GetSettingsAsync();
+            return await _settingsService.GetSettingsAsync();
         }
 
         [HttpPost]
