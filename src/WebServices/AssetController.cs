@@ -262,8 +262,7 @@ namespace Melvanex.API.WebServices {
 				MarketIds = marketIds,
 				Cities = cities
 			};
-			var response = await _assetService.GetGlobalStatsAsync(request);
-			return response;
+			return await _assetService.GetGlobalStatsAsync(request);
 		}
 
 		[HttpGet]

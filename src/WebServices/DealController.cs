@@ -103,8 +103,7 @@ namespace Melvanex.API.WebServices
             if (!ModelState.IsValid)
                 throw new BadRequestException($"Errors: {string.Join(";", ModelState.Values.SelectMany(v => v.Errors).Select(e => e.ErrorMessage))}");
 
-            var optionDtos = await _dealService.UpdateOptions(dealId, options);
-            return optionDtos;
+            return await _dealService.UpdateOptions(dealId, options);
         }
 
         [HttpPut]
@@ -118,8 +117,7 @@ namespace Melvanex.API.WebServices
                 throw new BadRequestException($"Errors: {string.Join(";", ModelState.Values.SelectMany(v => v.Errors).Select(e => e.ErrorMessage))}");
 
             request.Id = id;
-            var dealInfoDtos = await _dealService.UpdateAsync(request);
-            return dealInfoDtos;
+            return await _dealService.UpdateAsync(request);
         }
 
         [HttpDelete]
@@ -196,9 +194,7 @@ namespace Melvanex.API.WebServices
                 DealTypes = dealTypes
             };
 
-            var deals = await _dealService.FindByCriteria(criteria);
-
-            return deals;
+            return await _dealService.FindByCriteria(criteria);
         }
         
         [HttpGet]
@@ -251,11 +247,11 @@ namespace Melvanex.API.WebServices
             if (!allowedExtensions.Contains(extention))
                 throw new BadRequestException("Unsupported file extension");
 
-            var tmp = await file.ReadAsByteArrayAsync();
+            var data = await file.ReadAsByteArrayAsync();
 
             var dealDocument = await _dealService.UploadDocument(id, documentTypeId, new DocumentFile
             {
-                Data = tmp,
+                Data = data,
                 OriginalFileName = filename,
                 ContentType = file.Headers.ContentType.MediaType
             });
@@ -289,18 +285,14 @@ namespace Melvanex.API.WebServices
                 throw new BadRequestException($"{nameof(dealDeadStageInfoRequest)} should be setted.");
 
             }
-            var deadInfoDTO = await _dealService.MakeDeadDeal(dealId, dealDeadStageInfoRequest);
-
-            return deadInfoDTO;
+            return await _dealService.MakeDeadDeal(dealId, dealDeadStageInfoRequest);
         }
 
         [HttpGet]
         [Route("api/deals/{dealId}/history")]
         public async Task<IEnumerable<DealHistoryDTO>> GetHistory(int dealId)
         {
-            var result = await _dealService.GetHistoryAsync(dealId);
-
-            return result;
+            return await _dealService.GetHistoryAsync(dealId);
         }
 
         [HttpGet]
@@ -316,8 +308,7 @@ namespace Melvanex.API.WebServices
         [Route("api/deals/leadusers")]
         public async Task<IEnumerable<UserDTO>> GetDealLeadUsers()
         {
-            var usersDTO = await _dealService.GetDealLeadUsers();
-            return usersDTO;
+            return await _dealService.GetDealLeadUsers();
         }
 
         [HttpDelete]

@@ -37,26 +37,25 @@ namespace Melvanex.API.WebServices
             // The service result is used without a null check, so a missing document must be
             // reported by the service itself.
             var documentFile = await _contractService.GetDocument(contractId, attachmentId);
-            var df = documentFile;
 
             // The whole file is held in memory; the response streams from this buffer rather than
             // from storage.
-            var document = new System.IO.MemoryStream(df.Data);
+            var document = new System.IO.MemoryStream(documentFile.Data);
 
-            var dataStream = Request.CreateResponse(HttpStatusCode.OK);
+            var response = Request.CreateResponse(HttpStatusCode.OK);
 
-            dataStream.Content = new StreamContent(document);
+            response.Content = new StreamContent(document);
             // The generic binary type makes clients download the file instead of rendering it,
             // whatever type was stored at upload.
-            dataStream.Content.Headers.ContentType = new MediaTypeHeaderValue("application/octet-stream");
+            response.Content.Headers.ContentType = new MediaTypeHeaderValue("application/octet-stream");
 
             // The name is sent both in a custom header and in the content disposition so clients
             // that cannot read the disposition still get it.
-            dataStream.Content.Headers.Add("X-File-Name", df.OriginalFileName);
-            dataStream.Content.Headers.ContentDisposition = new ContentDispositionHeaderValue("attachment");
-            dataStream.Content.Headers.ContentDisposition.FileName = df.OriginalFileName;
+            response.Content.Headers.Add("X-File-Name", documentFile.OriginalFileName);
+            response.Content.Headers.ContentDisposition = new ContentDispositionHeaderValue("attachment");
+            response.Content.Headers.ContentDisposition.FileName = documentFile.OriginalFileName;
 
-            return dataStream;
+            return response;
         }
 
         [HttpPost]
