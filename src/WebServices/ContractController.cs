@@ -62,8 +62,8 @@ namespace Melvanex.API.WebServices
             // null and falls back to the same default.
             var criteria = new ContractSearchCriteriaDTO
             {
-                InPlacePriceFrom = (decimal?) ipgte,
-                InPlacePriceTo = (decimal?) iplte,
+                InPlacePriceFrom = ipgte,
+                InPlacePriceTo = iplte,
                 ExpiresFrom = expgte,
                 ExpiresTo = explte,
                 StartsFrom = stgte,
@@ -74,7 +74,7 @@ namespace Melvanex.API.WebServices
                 SortBy = srt,
                 SortDirection = ord ?? 0,
                 PageNumber = pg ?? 1,
-                Status = (ContractSearchStatus)(st ?? 0),
+                Status = (ContractSearchStatus?)st ?? ContractSearchStatus.InPlace,
                 AssetIds = assets,
                 PageSize = ps ?? 10,
                 Name = name,
@@ -134,8 +134,8 @@ namespace Melvanex.API.WebServices
             // are not accepted here.
             var criteria = new ContractSearchCriteriaDTO
             {
-                InPlacePriceFrom = (decimal?)ipgte,
-                InPlacePriceTo = (decimal?)iplte,
+                InPlacePriceFrom = ipgte,
+                InPlacePriceTo = iplte,
                 ExpiresFrom = expgte,
                 ExpiresTo = explte,
                 StartsFrom = stgte,
@@ -143,7 +143,7 @@ namespace Melvanex.API.WebServices
                 Towers = twr,
                 OfficeTypes = ot,
                 Industires = ind,
-                Status = (ContractSearchStatus)(st ?? 0),
+                Status = (ContractSearchStatus?)st ?? ContractSearchStatus.InPlace,
                 AssetIds = assets,
                 Name = name
             };

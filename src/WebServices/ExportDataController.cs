@@ -185,8 +185,8 @@ namespace Melvanex.API.WebServices
                 OfficeTypes = ot,
                 SortBy = srt,
                 SortDirection = ord ?? 0,
-                Availability = (SpaceSearchAvailabilities)(av ?? 1),
-                Status = st == null ? null : (SpaceSearchStatuses?)st,
+                Availability = (SpaceSearchAvailabilities?)av ?? SpaceSearchAvailabilities.Available,
+                Status = (SpaceSearchStatuses?)st,
                 AssetIds = assets,
                 Cities = ct,
                 Markets = mr
@@ -231,8 +231,8 @@ namespace Melvanex.API.WebServices
                 OfficeTypes = ot,
                 SortBy = srt,
                 SortDirection = ord ?? 0,
-                Availability = (SpaceSearchAvailabilities)(av ?? 1),
-                Status = st == null ? null : (SpaceSearchStatuses?)st,
+                Availability = (SpaceSearchAvailabilities?)av ?? SpaceSearchAvailabilities.Available,
+                Status = (SpaceSearchStatuses?)st,
                 AssetIds = assets,
                 Cities = ct,
                 Markets = mr
@@ -275,8 +275,8 @@ namespace Melvanex.API.WebServices
                 OfficeTypes = ot,
                 SortBy = srt,
                 SortDirection = ord ?? 0,
-                Availability = (SpaceSearchAvailabilities)(av ?? 1),
-                Status = st == null ? null : (SpaceSearchStatuses?)st,
+                Availability = (SpaceSearchAvailabilities?)av ?? SpaceSearchAvailabilities.Available,
+                Status = (SpaceSearchStatuses?)st,
                 AssetIds = assets,
                 Cities = ct,
                 Markets = mr
@@ -309,8 +309,8 @@ namespace Melvanex.API.WebServices
             , [FromUri] int[] twr = null, [FromUri] int[] ot = null, [FromUri] int[] ind = null
             , [FromUri] int[] mr = null, [FromUri] string[] ct = null, string srt = "name", int? ord = 0)
         {
-            // Unlike the unit exports, Status always receives a value from the cast, so a missing
-            // st becomes the enum member numbered 0.
+            // Unlike the unit exports, Status always receives a value, so a missing st becomes
+            // InPlace.
             var contractSearchCriteria = new ContractSearchCriteriaDTO()
             {
                 InPlacePriceFrom = ipgte,
@@ -324,7 +324,7 @@ namespace Melvanex.API.WebServices
                 Industires = ind,
                 SortBy = srt,
                 SortDirection = ord ?? 0,
-                Status = (ContractSearchStatus)(st ?? 0),
+                Status = (ContractSearchStatus?)st ?? ContractSearchStatus.InPlace,
                 AssetIds = assets,
                 Name = name,
                 Markets = mr,
@@ -370,7 +370,7 @@ namespace Melvanex.API.WebServices
                 Industires = ind,
                 SortBy = srt,
                 SortDirection = ord ?? 0,
-                Status = (ContractSearchStatus)(st ?? 0),
+                Status = (ContractSearchStatus?)st ?? ContractSearchStatus.InPlace,
                 AssetIds = assets,
                 Name = name,
                 Markets = mr,
@@ -415,7 +415,7 @@ namespace Melvanex.API.WebServices
                 Industires = ind,
                 SortBy = srt,
                 SortDirection = ord ?? 0,
-                Status = (ContractSearchStatus)(st ?? 0),
+                Status = (ContractSearchStatus?)st ?? ContractSearchStatus.InPlace,
                 AssetIds = assets,
                 Name = name,
                 Markets = mr,
@@ -459,7 +459,7 @@ namespace Melvanex.API.WebServices
                 Industires = ind,
                 SortBy = srt,
                 SortDirection = ord ?? 0,
-                Status = (ContractSearchStatus)(st ?? 0),
+                Status = (ContractSearchStatus?)st ?? ContractSearchStatus.InPlace,
                 AssetIds = assets,
                 Name = name,
                 Markets = mr,
@@ -490,14 +490,14 @@ namespace Melvanex.API.WebServices
         public async Task<HttpResponseMessage> ExportMarketplaceActiveClients([FromUri] int[] ind = null, [FromUri] int[] assets = null
             , [FromUri] int[] mr = null, [FromUri] string[] ct = null, string srt = "name", int? ord = 0)
         {
-            // An explicitly empty ord is mapped to 0 before the cast, so the sort direction always
-            // gets a number, even when the query string sends ord with no value.
+            // An explicitly empty ord is mapped to 0, so the sort direction always gets a number,
+            // even when the query string sends ord with no value.
             var marketplaceClientSearchCriteria = new MarketplaceClientSearchCriteriaDTO()
             {
                 Industries = ind,
                 Assets = assets,
                 SortBy = srt,
-                SortDirection = ord == null ? 0 : (int)ord,
+                SortDirection = ord ?? 0,
                 Cities = ct,
                 Markets = mr
             };
@@ -532,7 +532,7 @@ namespace Melvanex.API.WebServices
                 Industries = ind,
                 Assets = assets,
                 SortBy = srt,
-                SortDirection = ord == null ? 0 : (int)ord,
+                SortDirection = ord ?? 0,
                 Cities = ct,
                 Markets = mr
             };
@@ -565,7 +565,7 @@ namespace Melvanex.API.WebServices
                 Industries = ind,
                 Assets = assets,
                 SortBy = srt,
-                SortDirection = ord == null ? 0 : (int)ord,
+                SortDirection = ord ?? 0,
                 Cities = ct,
                 Markets = mr
             };

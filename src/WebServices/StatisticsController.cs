@@ -102,7 +102,7 @@ namespace Melvanex.API.WebServices
                 Towers = twr,
                 OfficeTypes = ot,
                 Industires = ind,
-                Status = (ContractSearchStatus)(st ?? 0),
+                Status = (ContractSearchStatus?)st ?? ContractSearchStatus.InPlace,
                 AssetIds = assets,
                 Name = name,
                 Cities = ct,
